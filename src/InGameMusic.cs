@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.Audio;
+public class InGameMusic : MonoBehaviour
+{
+    private AudioSource[] musics;
+
+    public AudioMixer musicMixer;
+    public AudioMixer soundFxMixer;
+    void Awake()
+    {
+        musics = transform.GetComponentsInChildren<AudioSource>();
+
+
+
+
+    }
+    void OnEnable()
+    {
+        int musicIndex = 0;
+
+        // -1 means no track chosen yet; a random track is picked and stored so it stays the same
+        // until the match ends.
+        if (PlayerPrefs.GetInt("InGameMusic", -1) == -1)
+        {
+            musicIndex = Random.Range(0, musics.Length);
+            PlayerPrefs.SetInt("InGameMusic", musicIndex);
+        }
+        else
+        {
+            musicIndex = PlayerPrefs.GetInt("InGameMusic", 0);
+        }
+
+        float getValue = 0;
+        // Stored values above 20 are treated as unset, keeping the mixer's current level; 20 and
+        // below are applied as the level.
+        if (PlayerPrefs.GetFloat("MusicVolValue", 50) > 20)
+        {
+            musicMixer.GetFloat("MusicVol", out getValue);
+        }
+        else
+        {
+            getValue = PlayerPrefs.GetFloat("MusicVolValue");
+        }
+        musicMixer.SetFloat("MusicVol", getValue);
+
+
+        if (PlayerPrefs.GetFloat("SoundFxVolValue", 50) > 20)
+        {
+            soundFxMixer.GetFloat("SoundFxVol", out getValue);
+        }
+        else
+        {
+            getValue = PlayerPrefs.GetFloat("SoundFxVolValue");
+        }
+        soundFxMixer.SetFloat("SoundFxVol", getValue);
+        musics[musicIndex].Play();
+
+        EventManager.OnMatchEndedEvent -= OnMatchEndedHandlerMusic;
+        EventManager.OnMatchEndedEvent += OnMatchEndedHandlerMusic;
+    }
+
+    void OnDisable()
+    {
+        EventManager.OnMatchEndedEvent -= OnMatchEndedHandlerMusic;
+    }
+
+    void OnMatchEndedHandlerMusic(int p1Points, int p2Points)
+    {
+        // Clearing the stored track makes the next match pick a new random one.
+        PlayerPrefs.SetInt("InGameMusic", -1);
+    }
+}

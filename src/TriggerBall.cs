@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerBall : MonoBehaviour {
+
+	void OnTriggerEnter (Collider col) {
+		
+		// Only colliders named colLB, colLF, colRB or colRF release the ball. Others are ignored.
+		if (col.name == "colLB" || col.name == "colLF" || col.name == "colRB" || col.name == "colRF")
+			GameManagerSoccer.instance.ReleaseBall ();
+	}
+}
