@@ -1,0 +1,155 @@
+// Stand-in for the Facebook plugin (SPFacebook and its FB_ types): Init and Login/Logout flip the flags and
+// raise the callbacks; posts, likes, gifts, invites and app requests are kept and answered with a result
+// that succeeds while logged in. The host fills likedPages and AppRequests. No network.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SA.Common.Pattern;
+
+public enum FB_AppRequestState
+{
+    PENDING
+}
+
+public enum FB_RequestActionType
+{
+    NONE,
+    SEND,
+    ASKFOR
+}
+
+public class FB_Result
+{
+    public string Error { get; private set; }
+    public bool IsSucceeded { get { return Error == null; } }
+
+    public FB_Result(string error)
+    {
+        Error = error;
+    }
+}
+
+public class FB_PostResult : FB_Result
+{
+    public FB_PostResult(string error) : base(error) { }
+}
+
+public class FB_AppRequestResult : FB_Result
+{
+    public FB_AppRequestResult(string error) : base(error) { }
+}
+
+public class FB_AppRequest
+{
+    public string Title;
+    public string Message;
+    public string Data;
+    public string[] To;
+    public FB_AppRequestState State = FB_AppRequestState.PENDING;
+    public FB_RequestActionType ActionType;
+
+    // Removes the request from the player's pending list.
+    public void Delete()
+    {
+        Singleton<SPFacebook>.Instance.AppRequests.Remove(this);
+    }
+}
+
+public class SPFacebook : Singleton<SPFacebook>
+{
+    public static event Action OnInitCompleteAction = delegate { };
+    public static event Action<bool> OnFocusChangedAction = delegate { };
+    public static event Action<FB_Result> OnAuthCompleteAction = delegate { };
+    public static event Action<FB_PostResult> OnPostingCompleteAction = delegate { };
+    public static event Action<FB_Result> OnLikesListLoadedAction = delegate { };
+    public static event Action<FB_AppRequestResult> OnAppRequestCompleteAction = delegate { };
+    public static event Action<FB_Result> OnAppRequestsLoaded = delegate { };
+
+    const string NotLoggedIn = "User is not logged in.";
+
+    public bool IsInited { get; private set; }
+    public bool IsLoggedIn { get; private set; }
+    public string UserId = "0";
+
+    // The player's pending requests (the host fills it), the pages the player likes (the host fills it),
+    // and what the player posted and sent.
+    public List<FB_AppRequest> AppRequests = new List<FB_AppRequest>();
+    public List<string> likedPages = new List<string>();
+    public readonly List<string> posts = new List<string>();
+    public readonly List<FB_AppRequest> sentRequests = new List<FB_AppRequest>();
+
+    string Check()
+    {
+        return IsLoggedIn ? null : NotLoggedIn;
+    }
+
+    public void Init()
+    {
+        IsInited = true;
+        OnInitCompleteAction();
+    }
+
+    public void Login()
+    {
+        IsLoggedIn = true;
+        OnAuthCompleteAction(new FB_Result(null));
+    }
+
+    public void Logout()
+    {
+        IsLoggedIn = false;
+    }
+
+    public void PostText(string message)
+    {
+        string error = Check();
+        if (error == null) posts.Add(message);
+        OnPostingCompleteAction(new FB_PostResult(error));
+    }
+
+    // Only the message is kept: callers destroy the image once this returns.
+    public void PostImage(string message, Texture2D image)
+    {
+        PostText(message);
+    }
+
+    public void LoadLikes(string userId, string pageId)
+    {
+        OnLikesListLoadedAction(new FB_Result(Check()));
+    }
+
+    public bool IsUserLikesPage(string userId, string pageId)
+    {
+        return IsLoggedIn && likedPages.Contains(pageId);
+    }
+
+    public void SendGift(string title, string message, string objectId, string data, string[] to)
+    {
+        SendRequest(FB_RequestActionType.SEND, title, message, objectId, to);
+    }
+
+    public void AskGift(string title, string message, string objectId, string data, string[] to)
+    {
+        SendRequest(FB_RequestActionType.ASKFOR, title, message, objectId, to);
+    }
+
+    public void SendInvite(string title, string message, string data, string[] to)
+    {
+        SendRequest(FB_RequestActionType.NONE, title, message, data, to);
+    }
+
+    void SendRequest(FB_RequestActionType type, string title, string message, string data, string[] to)
+    {
+        string error = Check();
+        if (error == null)
+        {
+            sentRequests.Add(new FB_AppRequest { Title = title, Message = message, Data = data, To = to, ActionType = type });
+        }
+        OnAppRequestCompleteAction(new FB_AppRequestResult(error));
+    }
+
+    public void LoadPendingRequests()
+    {
+        OnAppRequestsLoaded(new FB_Result(Check()));
+    }
+}

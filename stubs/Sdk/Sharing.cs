@@ -1,0 +1,74 @@
+// Stand-in for the plugins' share sheets (SPShareUtility, SPInstagram, InstagramPostResult): keeps what
+// was shared; an Instagram post with an image succeeds. No apps, no network.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SA.Common.Pattern;
+
+public class SharedItem
+{
+    public string target;
+    public string title;
+    public string message;
+    // Callers may destroy the image once the share returns, hence hasImage.
+    public Texture2D image;
+    public bool hasImage;
+
+    public SharedItem(string target, string title, string message, Texture2D image)
+    {
+        this.target = target;
+        this.title = title;
+        this.message = message;
+        this.image = image;
+        hasImage = image != null;
+    }
+}
+
+public static class SPShareUtility
+{
+    public static List<SharedItem> shared = new List<SharedItem>();
+
+    public static void ShareMedia(string title, string message)
+    {
+        ShareMedia(title, message, null);
+    }
+
+    public static void ShareMedia(string title, string message, Texture2D image)
+    {
+        shared.Add(new SharedItem("system", title, message, image));
+    }
+
+    public static void WhatsappShare(string message, Texture2D image)
+    {
+        shared.Add(new SharedItem("whatsapp", null, message, image));
+    }
+}
+
+public enum InstagramPostResult
+{
+    SUCCESS,
+    NO_IMAGE
+}
+
+public class SPInstagram : Singleton<SPInstagram>
+{
+    public static event Action<InstagramPostResult> OnPostingCompleteAction = delegate { };
+
+    public readonly List<SharedItem> posts = new List<SharedItem>();
+
+    public void Share(Texture2D image)
+    {
+        Share(image, null);
+    }
+
+    public void Share(Texture2D image, string message)
+    {
+        if (image == null)
+        {
+            OnPostingCompleteAction(InstagramPostResult.NO_IMAGE);
+            return;
+        }
+        posts.Add(new SharedItem("instagram", null, message, image));
+        OnPostingCompleteAction(InstagramPostResult.SUCCESS);
+    }
+}
