@@ -65,14 +65,18 @@ public class GoogleMobileAdBanner
 
 public static class GoogleMobileAd
 {
-    public static event Action OnInterstitialLoaded = delegate { };
-    public static event Action OnInterstitialFailedLoading = delegate { };
-    public static event Action OnInterstitialClosed = delegate { };
+    public static event Action OnInterstitialLoaded;
+    public static event Action OnInterstitialFailedLoading;
+    public static event Action OnInterstitialClosed;
 
     public static bool IsInited { get; private set; }
 
     // Host-visible state: the live banners and the interstitials shown so far.
-    public static Dictionary<int, GoogleMobileAdBanner> banners = new Dictionary<int, GoogleMobileAdBanner>();
+    static Dictionary<int, GoogleMobileAdBanner> bannerList;
+    public static Dictionary<int, GoogleMobileAdBanner> banners
+    {
+        get { return bannerList ?? (bannerList = new Dictionary<int, GoogleMobileAdBanner>()); }
+    }
     public static bool interstitialLoaded { get; private set; }
     public static int interstitialsShown { get; private set; }
 
@@ -105,11 +109,11 @@ public static class GoogleMobileAd
     {
         if (!IsInited)
         {
-            OnInterstitialFailedLoading();
+            if (OnInterstitialFailedLoading != null) OnInterstitialFailedLoading();
             return;
         }
         interstitialLoaded = true;
-        OnInterstitialLoaded();
+        if (OnInterstitialLoaded != null) OnInterstitialLoaded();
     }
 
     // Loads an interstitial and shows it as soon as it is loaded.
@@ -127,6 +131,6 @@ public static class GoogleMobileAd
         }
         interstitialLoaded = false;
         interstitialsShown++;
-        OnInterstitialClosed();
+        if (OnInterstitialClosed != null) OnInterstitialClosed();
     }
 }

@@ -16,7 +16,11 @@ namespace AudienceNetwork
 
     public static class AdSettings
     {
-        public static List<string> testDevices = new List<string>();
+        static List<string> devices;
+        public static List<string> testDevices
+        {
+            get { return devices ?? (devices = new List<string>()); }
+        }
 
         public static void AddTestDevice(string deviceID)
         {

@@ -33,8 +33,8 @@ public class UM_PurchaseResult
 
 public class UM_BillingClient
 {
-    public event Action<UM_BillingConnectionResult> OnServiceConnected = delegate { };
-    public event Action<UM_PurchaseResult> OnPurchaseFinished = delegate { };
+    public event Action<UM_BillingConnectionResult> OnServiceConnected;
+    public event Action<UM_PurchaseResult> OnPurchaseFinished;
 
     public bool IsConnected { get; private set; }
 
@@ -46,7 +46,7 @@ public class UM_BillingClient
     public void Connect()
     {
         IsConnected = true;
-        OnServiceConnected(new UM_BillingConnectionResult(true));
+        if (OnServiceConnected != null) OnServiceConnected(new UM_BillingConnectionResult(true));
     }
 
     // Answers again every purchase that was paid.
@@ -54,7 +54,7 @@ public class UM_BillingClient
     {
         foreach (string id in purchasedIds.ToArray())
         {
-            OnPurchaseFinished(new UM_PurchaseResult(true, UM_InAppPurchaseManager.GetProduct(id)));
+            Finish(true, id);
         }
     }
 
@@ -65,16 +65,30 @@ public class UM_BillingClient
         {
             purchasedIds.Add(productId);
         }
-        OnPurchaseFinished(new UM_PurchaseResult(paid, UM_InAppPurchaseManager.GetProduct(productId)));
+        Finish(paid, productId);
+    }
+
+    void Finish(bool paid, string productId)
+    {
+        if (OnPurchaseFinished != null) OnPurchaseFinished(new UM_PurchaseResult(paid, UM_InAppPurchaseManager.GetProduct(productId)));
     }
 }
 
 public static class UM_InAppPurchaseManager
 {
     // The store's product list; the host fills it.
-    public static List<UM_InAppProduct> InAppProducts = new List<UM_InAppProduct>();
+    static List<UM_InAppProduct> products;
+    public static List<UM_InAppProduct> InAppProducts
+    {
+        get { return products ?? (products = new List<UM_InAppProduct>()); }
+        set { products = value; }
+    }
 
-    public static UM_BillingClient Client = new UM_BillingClient();
+    static UM_BillingClient client;
+    public static UM_BillingClient Client
+    {
+        get { return client ?? (client = new UM_BillingClient()); }
+    }
 
     // Test only: the next purchase of productId is paid.
     public static void TestGrantNextPurchase(string productId)

@@ -57,13 +57,13 @@ public class FB_AppRequest
 
 public class SPFacebook : Singleton<SPFacebook>
 {
-    public static event Action OnInitCompleteAction = delegate { };
-    public static event Action<bool> OnFocusChangedAction = delegate { };
-    public static event Action<FB_Result> OnAuthCompleteAction = delegate { };
-    public static event Action<FB_PostResult> OnPostingCompleteAction = delegate { };
-    public static event Action<FB_Result> OnLikesListLoadedAction = delegate { };
-    public static event Action<FB_AppRequestResult> OnAppRequestCompleteAction = delegate { };
-    public static event Action<FB_Result> OnAppRequestsLoaded = delegate { };
+    public static event Action OnInitCompleteAction;
+    public static event Action<bool> OnFocusChangedAction;
+    public static event Action<FB_Result> OnAuthCompleteAction;
+    public static event Action<FB_PostResult> OnPostingCompleteAction;
+    public static event Action<FB_Result> OnLikesListLoadedAction;
+    public static event Action<FB_AppRequestResult> OnAppRequestCompleteAction;
+    public static event Action<FB_Result> OnAppRequestsLoaded;
 
     const string NotLoggedIn = "User is not logged in.";
 
@@ -86,13 +86,13 @@ public class SPFacebook : Singleton<SPFacebook>
     public void Init()
     {
         IsInited = true;
-        OnInitCompleteAction();
+        if (OnInitCompleteAction != null) OnInitCompleteAction();
     }
 
     public void Login()
     {
         IsLoggedIn = true;
-        OnAuthCompleteAction(new FB_Result(null));
+        if (OnAuthCompleteAction != null) OnAuthCompleteAction(new FB_Result(null));
     }
 
     public void Logout()
@@ -104,7 +104,7 @@ public class SPFacebook : Singleton<SPFacebook>
     {
         string error = Check();
         if (error == null) posts.Add(message);
-        OnPostingCompleteAction(new FB_PostResult(error));
+        if (OnPostingCompleteAction != null) OnPostingCompleteAction(new FB_PostResult(error));
     }
 
     // Only the message is kept: callers destroy the image once this returns.
@@ -115,7 +115,7 @@ public class SPFacebook : Singleton<SPFacebook>
 
     public void LoadLikes(string userId, string pageId)
     {
-        OnLikesListLoadedAction(new FB_Result(Check()));
+        if (OnLikesListLoadedAction != null) OnLikesListLoadedAction(new FB_Result(Check()));
     }
 
     public bool IsUserLikesPage(string userId, string pageId)
@@ -145,11 +145,11 @@ public class SPFacebook : Singleton<SPFacebook>
         {
             sentRequests.Add(new FB_AppRequest { Title = title, Message = message, Data = data, To = to, ActionType = type });
         }
-        OnAppRequestCompleteAction(new FB_AppRequestResult(error));
+        if (OnAppRequestCompleteAction != null) OnAppRequestCompleteAction(new FB_AppRequestResult(error));
     }
 
     public void LoadPendingRequests()
     {
-        OnAppRequestsLoaded(new FB_Result(Check()));
+        if (OnAppRequestsLoaded != null) OnAppRequestsLoaded(new FB_Result(Check()));
     }
 }

@@ -75,9 +75,9 @@ public class UM_LeaderboardResult
 
 public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 {
-    public static event Action OnPlayerConnected = delegate { };
-    public static event Action OnPlayerDisconnected = delegate { };
-    public static event Action<UM_LeaderboardResult> ActionScoreSubmitted = delegate { };
+    public static event Action OnPlayerConnected;
+    public static event Action OnPlayerDisconnected;
+    public static event Action<UM_LeaderboardResult> ActionScoreSubmitted;
 
     public UM_ConnectionState ConnectionSate { get; private set; }
 
@@ -92,13 +92,13 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
     public void Connect()
     {
         ConnectionSate = UM_ConnectionState.CONNECTED;
-        OnPlayerConnected();
+        if (OnPlayerConnected != null) OnPlayerConnected();
     }
 
     public void Disconnect()
     {
         ConnectionSate = UM_ConnectionState.DISCONNECTED;
-        OnPlayerDisconnected();
+        if (OnPlayerDisconnected != null) OnPlayerDisconnected();
     }
 
     public void ShowAchievementsUI()
@@ -138,7 +138,7 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
     {
         if (!IsConnected)
         {
-            ActionScoreSubmitted(new UM_LeaderboardResult(null, new UM_Error(1, "Player is not connected.")));
+            Submitted(new UM_LeaderboardResult(null, new UM_Error(1, "Player is not connected.")));
             return;
         }
         UM_Leaderboard leaderboard;
@@ -148,6 +148,11 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
             leaderboards[leaderboardId] = leaderboard;
         }
         leaderboard.best = Math.Max(leaderboard.best, score);
-        ActionScoreSubmitted(new UM_LeaderboardResult(leaderboard, null));
+        Submitted(new UM_LeaderboardResult(leaderboard, null));
+    }
+
+    static void Submitted(UM_LeaderboardResult result)
+    {
+        if (ActionScoreSubmitted != null) ActionScoreSubmitted(result);
     }
 }

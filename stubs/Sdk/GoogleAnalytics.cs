@@ -53,7 +53,11 @@ namespace SA.Analytics.Google
 
     public static class Manager
     {
-        public static AnalyticsClient Client = new AnalyticsClient();
+        static AnalyticsClient client;
+        public static AnalyticsClient Client
+        {
+            get { return client ?? (client = new AnalyticsClient()); }
+        }
         public static bool IsTracking { get; private set; }
 
         public static void StartTracking()

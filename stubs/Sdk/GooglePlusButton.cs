@@ -15,7 +15,7 @@ public enum AN_PlusBtnAnnotation
 
 public class AN_PlusButton
 {
-    public event Action ButtonClicked = delegate { };
+    public event Action ButtonClicked;
 
     public string url { get; private set; }
     public AN_PlusBtnSize size { get; private set; }
@@ -61,6 +61,6 @@ public class AN_PlusButton
 
     public void Click()
     {
-        if (IsShowed) ButtonClicked();
+        if (IsShowed && ButtonClicked != null) ButtonClicked();
     }
 }

@@ -26,7 +26,11 @@ public class SharedItem
 
 public static class SPShareUtility
 {
-    public static List<SharedItem> shared = new List<SharedItem>();
+    static List<SharedItem> items;
+    public static List<SharedItem> shared
+    {
+        get { return items ?? (items = new List<SharedItem>()); }
+    }
 
     public static void ShareMedia(string title, string message)
     {
@@ -52,7 +56,7 @@ public enum InstagramPostResult
 
 public class SPInstagram : Singleton<SPInstagram>
 {
-    public static event Action<InstagramPostResult> OnPostingCompleteAction = delegate { };
+    public static event Action<InstagramPostResult> OnPostingCompleteAction;
 
     public readonly List<SharedItem> posts = new List<SharedItem>();
 
@@ -65,10 +69,15 @@ public class SPInstagram : Singleton<SPInstagram>
     {
         if (image == null)
         {
-            OnPostingCompleteAction(InstagramPostResult.NO_IMAGE);
+            Complete(InstagramPostResult.NO_IMAGE);
             return;
         }
         posts.Add(new SharedItem("instagram", null, message, image));
-        OnPostingCompleteAction(InstagramPostResult.SUCCESS);
+        Complete(InstagramPostResult.SUCCESS);
+    }
+
+    static void Complete(InstagramPostResult result)
+    {
+        if (OnPostingCompleteAction != null) OnPostingCompleteAction(result);
     }
 }

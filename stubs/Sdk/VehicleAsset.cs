@@ -1,5 +1,6 @@
 // Stand-in for the vehicle asset's vehicleController and its camera script cam: they keep the values the
 // scripts set and read; no driving, no camera follow.
+#pragma warning disable CS8981 // the asset names its camera script in lower case
 using UnityEngine;
 
 public class vehicleController : MonoBehaviour

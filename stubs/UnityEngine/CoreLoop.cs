@@ -88,20 +88,38 @@ namespace UnityEngine
 			Errors.Clear();
 		}
 
+		// The first values of the scripts' static fields, taken before a test changes them; the runtime does not
+		// run a type initializer twice, so a reset puts these back (fresh copies of arrays and lists).
+		static readonly Dictionary<FieldInfo, object> firstStatics = new Dictionary<FieldInfo, object>();
+		static readonly HashSet<Assembly> snapshotTaken = new HashSet<Assembly>();
+
 		static void ResetStatics(Assembly assembly) {
+			bool first = snapshotTaken.Add(assembly);
 			foreach (Type t in assembly.GetTypes()) {
 				if (t.ContainsGenericParameters || t.Namespace == "UnityEngine" || t.Namespace == "UnityEngine.SceneManagement") {
 					continue;
 				}
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!f.IsLiteral && !f.IsInitOnly) {
-						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (f.IsLiteral || f.IsInitOnly) {
+						continue;
+					}
+					if (first) {
+						firstStatics[f] = Copy(f.GetValue(null));
+					} else {
+						f.SetValue(null, Copy(firstStatics[f]));
 					}
 				}
-				if (t.TypeInitializer != null) {
-					t.TypeInitializer.Invoke(null, null);
-				}
 			}
+		}
+
+		static object Copy(object value) {
+			if (value is Array) {
+				return ((Array)value).Clone();
+			}
+			if (value is IList && value.GetType().IsGenericType) {
+				return Activator.CreateInstance(value.GetType(), value);
+			}
+			return value;
 		}
 
 		/// <summary>Registers what a scene holds; scenes get build indexes in the order they are registered.</summary>
