@@ -190,7 +190,7 @@ public class RewardManager : MonoBehaviour
             foreach(SlotManager slot in SlotManager.slotList)
             {
                 // Si el slot está vacio, las monedas del booster pasan a cero y se llena el slot.
-                if(slot.slotState == SlotManager.SlotStates.Empty)
+                if(slot.slotState == SlotManager.slotStates.Empty)
                 {
                     // Clearing the fallback coins here is what marks the booster as stored. Only
                     // the first empty slot is filled, and the break stops a second slot from
