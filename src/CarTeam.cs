@@ -95,7 +95,7 @@ public class CarTeam : MonoBehaviour {
 	}
 
 	void ShowDefault () {
-		for (int i = 0; i < teamObj.Length - 1; i++) {
+		for (int i = 0; i < teamObj.Length; i++) {
 			teamObj[i].SetActive (false);
 		}
 

@@ -87,6 +87,7 @@ public class ChampionshipSetter : MonoBehaviour
                 // Coins are deducted before loading, so the charge holds even if loading does not
                 // go ahead.
                 GameManager.coins -= GameManager.championships[GameManager.currentChampionship].cost;
+                GameManager.championshipInited = true;
                 LoadChampionship();
             }
             else
@@ -102,12 +103,12 @@ public class ChampionshipSetter : MonoBehaviour
     // Prepara el tipo de juego del campeonato actual y envía la analítica.
     public void LoadChampionship()
     {
-        // This sets gameTypeNumber 0 and sends analytics. The scene change itself is not done
-        // here.
+        // This sets gameTypeNumber 0, sends analytics and loads the match scene.
         Debug.Log("Load championship");
         GameGlobalsSoccer.gameTypeNumber = 0;
 
         // Envío de analítica.
         AnalyticsManager.instance.SendEvent("Championship", GameManager.championships[GameManager.currentChampionship].championshipName, string.Empty, -1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
     }
 }

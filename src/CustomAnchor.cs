@@ -25,10 +25,8 @@ public class CustomAnchor : MonoBehaviour {
         if (positionReference != null){
             currentRT.position = positionReference.position;
         }
-        // Without a reference the factor scales the current size every frame: width 100 at factor
-        // 2 becomes 200, then 400.
-        float newWidth  = widthReference  != null ? widthReference.sizeDelta.x *  widthFactor : currentRT.sizeDelta.x *  widthFactor;
-        float newHeight = heightReference != null ? heightReference.sizeDelta.y * heightFactor : currentRT.sizeDelta.y * heightFactor;
+        float newWidth  = widthReference  != null ? widthReference.sizeDelta.x *  widthFactor : currentRT.sizeDelta.x;
+        float newHeight = heightReference != null ? heightReference.sizeDelta.y * heightFactor : currentRT.sizeDelta.y;
         currentRT.sizeDelta = new Vector2(newWidth, newHeight);
     }
 }

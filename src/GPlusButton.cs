@@ -48,7 +48,7 @@ public class GPlusButton : MonoBehaviour
         plusButton.ButtonClicked -= NotifyClickButton;
     }
 
-    void Start()
+    void Awake()
     {
         // Standard size with a bubble annotation, centred on the position set below.
         plusButton = new AN_PlusButton(plusUrl, AN_PlusBtnSize.SIZE_STANDARD, AN_PlusBtnAnnotation.ANNOTATION_BUBBLE);

@@ -128,35 +128,37 @@ public class GameManagerNBARL : MonoBehaviour
 
         // The mode is read from globals on every enable, so a reloaded scene resumes the same
         // mode.
-        gameType = GameGlobals.gameTypeNumber;
+        gameType = GameGlobalsSoccer.gameTypeNumber;
 
         if (gameType == 0) {
             print ("Match");
             SetAIAccuracy ();
 
-            currentTime = GameGlobals.currentTime;
+            currentTime = GameGlobalsSoccer.currentTime;
 
             // A zero clock means a fresh match: pick a ball and opponent and clear the score;
             // otherwise a reload after a goal continues.
             if (currentTime == 0) {
                 ballTypeNumber = Random.Range(0, 3);
-                GameGlobals.ballTypeNumber = ballTypeNumber;
+                GameGlobalsSoccer.ballTypeNumber = ballTypeNumber;
 
                 SelectedCarPlayer2 ();
 
-                GameGlobals.p1Points = 0;
-                GameGlobals.p2Points = 0;
+                GameGlobalsSoccer.p1Points = 0;
+                GameGlobalsSoccer.p2Points = 0;
             }
 
             playerCar.SetActive(true);
             player2Car.SetActive(true);
         } else if (gameType == 1) {
-            if(GameGlobals.currentTriplePoint == -1) {
+            if(GameGlobalsSoccer.currentFreeKickPoint == -1) {
                 // One player mode draws from four ball types, the others from three.
                 ballTypeNumber = Random.Range(0, 4);
-                GameGlobals.ballTypeNumber = ballTypeNumber;
+                GameGlobalsSoccer.ballTypeNumber = ballTypeNumber;
 
-                GameGlobals.BeginTripleContestGame();
+                // Clears the results but leaves the point at -1: RampsManager.NextRamp moves it to 0.
+                GameGlobalsSoccer.BeginFreeKickGame();
+                GameGlobalsSoccer.currentFreeKickPoint = -1;
             }
 
             print("Triple 1 Player");
@@ -166,19 +168,20 @@ public class GameManagerNBARL : MonoBehaviour
         } else if (gameType == 2) {
             print("Triple 2 Players");
 
-            if(GameGlobals.currentTriplePoint == -1) {
+            if(GameGlobalsSoccer.currentFreeKickPoint == -1) {
                 ballTypeNumber = Random.Range(0, 3);
-                GameGlobals.ballTypeNumber = ballTypeNumber;
+                GameGlobalsSoccer.ballTypeNumber = ballTypeNumber;
 
-                GameGlobals.BeginTripleContestGame();
+                GameGlobalsSoccer.BeginFreeKickGame();
+                GameGlobalsSoccer.currentFreeKickPoint = -1;
 
                 SelectedCarPlayer2 ();
 
-                GameGlobals.p1Points = 0;
-                GameGlobals.p2Points = 0;
+                GameGlobalsSoccer.p1Points = 0;
+                GameGlobalsSoccer.p2Points = 0;
             }
 
-            // The saved turn flag, not GameGlobals.isPlayerOneTurn, decides whose car is active; 0
+            // The saved turn flag, not GameGlobalsSoccer.isPlayerOneTurn, decides whose car is active; 0
             // is player one.
             if (PlayerPrefs.GetInt ("IsPlayerOneTurn", 0) == 0) {
                 print ("Player 1 Turn");
@@ -261,8 +264,8 @@ public class GameManagerNBARL : MonoBehaviour
 
         GameManager.currentIASkin = GameManager.skins[rndSkin];
 
-        GameGlobals.carModelSelectedNumberPlayer2 = carModelIndex;
-        GameGlobals.teamSelectedNumberPlayer2 = skinIndex;
+        GameGlobalsSoccer.carModelSelectedNumberPlayer2 = carModelIndex;
+        GameGlobalsSoccer.teamSelectedNumberPlayer2 = skinIndex;
 
         print ("RndSkin: " + rndSkin);
     }
@@ -323,9 +326,9 @@ public class GameManagerNBARL : MonoBehaviour
 
             p2Logo.sprite = GameManager.currentIASkin.logo;
 
-            p1Points = GameGlobals.p1Points;
-            p2Points = GameGlobals.p2Points;
-            currentTime = GameGlobals.currentTime;
+            p1Points = GameGlobalsSoccer.p1Points;
+            p2Points = GameGlobalsSoccer.p2Points;
+            currentTime = GameGlobalsSoccer.currentTime;
 
             // The match lasts 120 seconds; e.g. currentTime 45 gives 75 left, shown as 1:15.
             min = (120 - currentTime) / 60;
@@ -451,9 +454,9 @@ public class GameManagerNBARL : MonoBehaviour
 
         // Saving score and clock before reloading lets OnEnable resume the match after the five
         // second goal replay.
-        GameGlobals.p1Points = this.p1Points;
-        GameGlobals.p2Points = this.p2Points;
-        GameGlobals.currentTime = this.currentTime;
+        GameGlobalsSoccer.p1Points = this.p1Points;
+        GameGlobalsSoccer.p2Points = this.p2Points;
+        GameGlobalsSoccer.currentTime = this.currentTime;
 
         p1PointsLabel.text = p1Points.ToString();
         p2PointsLabel.text = p2Points.ToString ();
@@ -507,7 +510,7 @@ public class GameManagerNBARL : MonoBehaviour
         ResetObjects ();
 
         // Zeroing the clock makes the next load start a fresh match.
-        GameGlobals.currentTime = 0;
+        GameGlobalsSoccer.currentTime = 0;
 		
         playerCar.SetActive (false);
         player2Car.SetActive (false);
@@ -539,8 +542,8 @@ public class GameManagerNBARL : MonoBehaviour
             string achieviment = string.Empty;
 
             // The per team flag keeps each team's achievement from being reported more than once.
-            if(PlayerPrefs.GetInt("Team" + GameGlobals.teamSelectedNumberPlayer2.ToString() + "Beaten", 0) == 0) {
-                switch(GameGlobals.teamSelectedNumberPlayer2) {
+            if(PlayerPrefs.GetInt("Team" + GameGlobalsSoccer.teamSelectedNumberPlayer2.ToString() + "Beaten", 0) == 0) {
+                switch(GameGlobalsSoccer.teamSelectedNumberPlayer2) {
                     case 0:
                         achieviment = "ACHIEVEMENT_ID_TEAM_0";
                         break;
@@ -559,7 +562,7 @@ public class GameManagerNBARL : MonoBehaviour
                 }
 
                 GameServicesManager.instance.ReportAchievement(achieviment);
-                PlayerPrefs.SetInt("Team" + GameGlobals.teamSelectedNumberPlayer2.ToString() + "Beaten", 1);
+                PlayerPrefs.SetInt("Team" + GameGlobalsSoccer.teamSelectedNumberPlayer2.ToString() + "Beaten", 1);
             }
         }
 
@@ -570,7 +573,7 @@ public class GameManagerNBARL : MonoBehaviour
     {
         BallSelector.instance.SetBallPosition();
 
-        print ("IsPlayerOneTurn: " + GameGlobals.isPlayerOneTurn);
+        print ("IsPlayerOneTurn: " + GameGlobalsSoccer.isPlayerOneTurn);
 
         activeAdditControls.EnablePhysicsAndControls ();
 
@@ -629,7 +632,7 @@ public class GameManagerNBARL : MonoBehaviour
             yield return new WaitForEndOfFrame ();
         }
 
-        GameGlobals.PlayerResult (scored);
+        GameGlobalsSoccer.PlayerResult (scored);
         EndTurn ();
     }
 
@@ -657,32 +660,32 @@ public class GameManagerNBARL : MonoBehaviour
             EventManager.instance.OnGoalFailedTriggerEvent ("goalP1");
         }
 
-        currentTriplePoint = PlayerPrefs.GetInt ("CurrentTriplePoint", 0);
+        currentTriplePoint = GameGlobalsSoccer.currentFreeKickPoint;
 
         if (gameType == 2) {
             if (PlayerPrefs.GetInt("IsPlayerOneTurn") == 1) {
-                GameGlobals.tripleContestPlayer2 [currentTriplePoint] = scored;
+                GameGlobalsSoccer.freeKickContestPlayer2 [currentTriplePoint] = scored;
 
                 currentTriplePoint++;
 
                 print ("Next turn #" + currentTriplePoint);
 
                 PlayerPrefs.SetInt ("IsPlayerOneTurn", 0);
-                GameGlobals.isPlayerOneTurn = true;
+                GameGlobalsSoccer.isPlayerOneTurn = true;
             } else {
                 // Past the last point no result is written, which keeps the index inside the three
                 // slot arrays.
                 if (currentTriplePoint < 3) {
-                    GameGlobals.tripleContestPlayer1 [currentTriplePoint] = scored;
+                    GameGlobalsSoccer.freeKickContestPlayer1 [currentTriplePoint] = scored;
 
                     PlayerPrefs.SetInt ("IsPlayerOneTurn", 1);
-                    GameGlobals.isPlayerOneTurn = false;
+                    GameGlobalsSoccer.isPlayerOneTurn = false;
                 }
             }
         } else if (gameType == 1) {
             print ("CurrentTriplePoint: " + currentTriplePoint);
 
-            GameGlobals.tripleContestPlayer1 [currentTriplePoint] = scored;
+            GameGlobalsSoccer.freeKickContestPlayer1 [currentTriplePoint] = scored;
 
             PlayerPrefs.SetInt ("IsPlayerOneTurn", 0);
             currentTriplePoint++;
@@ -694,16 +697,16 @@ public class GameManagerNBARL : MonoBehaviour
 
         if (currentTriplePoint > 2) {
             for (int i = 0; i < 3; i++) {
-                p1Points = GameGlobals.tripleContestPlayer1 [i] ? p1Points + 1 : p1Points;
+                p1Points = GameGlobalsSoccer.freeKickContestPlayer1 [i] ? p1Points + 1 : p1Points;
 
                 if (gameType == 2) {
-                    p2Points = GameGlobals.tripleContestPlayer2 [i] ? p2Points + 1 : p2Points;
+                    p2Points = GameGlobalsSoccer.freeKickContestPlayer2 [i] ? p2Points + 1 : p2Points;
                 }
             }
 
             Invoke ("EndTripleContest", 5);
         } else {
-            GameGlobals.currentTime = 0;
+            GameGlobalsSoccer.currentTime = 0;
 
             Invoke ("ReloadScene", 5);
         }
@@ -736,7 +739,7 @@ public class GameManagerNBARL : MonoBehaviour
         cFreak.SetActive(false);
 
         // Back to -1 so the next contest starts fresh.
-        GameGlobals.currentTriplePoint = -1;
+        GameGlobalsSoccer.currentFreeKickPoint = -1;
 
         Invoke("ShowAd", 2);
 

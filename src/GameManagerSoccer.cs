@@ -706,4 +706,8 @@ public class GameManagerSoccer : MonoBehaviour {
 		goalCameraP1.SetActive (fxPlayer == 1);
 		goalCameraP2.SetActive (fxPlayer == 2);
 	}
+	
+	private void ShowAd() {
+		Adman.instance.ShowInterstitial();
+	}
 }

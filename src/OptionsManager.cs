@@ -95,6 +95,8 @@ public class OptionsManager : MonoBehaviour
 
     public void Play()
     {
+        GameGlobalsSoccer.gameTypeNumber = gameType.value;
+        GameGlobalsSoccer.massValue = (int)massValue.value;
         // Game type 0 loads the normal match; any other type resets the free-kick contest progress
         // before loading its scene.
         if (gameType.value == 0)
@@ -103,7 +105,8 @@ public class OptionsManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("IsFreeKickContestRunning", 0);
             PlayerPrefs.SetInt("IsPlayerOneTurn", 0);
-            PlayerPrefs.SetInt("CurrentFreeKickContestPoint", 0);
+            GameGlobalsSoccer.isPlayerOneTurn = true;
+            GameGlobalsSoccer.currentFreeKickPoint = -1;
             SceneManager.LoadScene("FreeKickContest");
         }
     }

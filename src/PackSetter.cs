@@ -112,9 +112,8 @@ public class PackSetter : MonoBehaviour
         if (content.rings > 0)
         {
             GameManager.rings += content.rings;
-            // The rings card is always placed at items + 1, so with no coins it sits after an
-            // empty slot and is beyond currentCards.
-            cards[content.items.Count + 1].SetRings(content.rings);
+            // The rings card follows the coin card, or the items when there are no coins.
+            cards[currentCards].SetRings(content.rings);
             currentCards++;
         }
 

@@ -24,8 +24,10 @@ public class PauseButtons : MonoBehaviour
     // Function of retry.
 	public void Retry()
     {
-        // Logs only; no reload happens.
+        PauseManager.instance.Resume();
+
         Debug.Log("Retry");
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     // Function of menu.

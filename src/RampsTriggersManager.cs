@@ -8,8 +8,8 @@ public class RampsTriggersManager : MonoBehaviour {
 
 	public void ActivateRandomTrigger () {
 
-		// Always picks trigger 0 and stores it for ActivateCurrentTrigger.
-		triggerSelected = 0;
+		// Picks a random trigger and stores it for ActivateCurrentTrigger.
+		triggerSelected = Random.Range (0, rampTriggers.Length);
 
 		GameGlobalsSoccer.currentTriggerPoint = triggerSelected;
 
