@@ -4,18 +4,6 @@ using SA.Common.Pattern;
 
 public class UpdateGooglePlay : MonoBehaviour
 {
-    void Start ()
-    {
-        // Removing before adding keeps a second Start from stacking a duplicate handler on the
-        // static events.
-        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
-        UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
-		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
-		UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
-        GameManager.OnChangeFans -= NotifyFans;
-        GameManager.OnChangeFans += NotifyFans;
-    }
-
     void OnPlayerConnected ()
     {
         // Remembers the connection so the next OnEnable logs in automatically instead of only
@@ -31,6 +19,14 @@ public class UpdateGooglePlay : MonoBehaviour
 
     void OnEnable ()
     {
+        // Subscribed on every enable, as OnDisable drops the handlers; removing first keeps a
+        // duplicate handler off the static events.
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+		UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
+        GameManager.OnChangeFans -= NotifyFans;
+        GameManager.OnChangeFans += NotifyFans;
         print ("Connect Google Play: " + PlayerPrefs.GetInt ("ConnectGPAtStart", 0));
         if (PlayerPrefs.GetInt ("ConnectGPAtStart", 0) == 1) {
             GameServicesManager.instance.Login ();
