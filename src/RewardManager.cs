@@ -187,7 +187,8 @@ public class RewardManager : MonoBehaviour
             boosterCoins = rewardData.booster.valueInCoins;
             
             // Se busca el primer slot libre y se llena con el valor del booster.
-            foreach(SlotManager slot in SlotManager.slotList)
+            // Outside the menu there are no slots, so the booster is paid in coins.
+            foreach(SlotManager slot in SlotManager.slotList ?? new System.Collections.Generic.List<SlotManager>())
             {
                 // Si el slot está vacio, las monedas del booster pasan a cero y se llena el slot.
                 if(slot.slotState == SlotManager.slotStates.Empty)
