@@ -205,7 +205,8 @@ namespace UnityEngine
 				Broadcast("FixedUpdate");
 			}
 			Time.deltaTime = dt;
-			Time.time += dt;
+			Time.elapsed += dt;
+			Time.time = (float)Time.elapsed;
 			RunStarts();
 			Broadcast("Update");
 			ResumeCoroutines(false);
@@ -465,8 +466,11 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount;
+		// Summed in double, as the engine's own clock is, so that many frames add up without drift.
+		internal static double elapsed;
 
 		internal static void Reset() {
+			elapsed = 0;
 			time = deltaTime = unscaledDeltaTime = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;

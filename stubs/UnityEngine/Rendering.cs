@@ -80,8 +80,6 @@ namespace UnityEngine
                     pixels[py * width + px] = Color.black;
         }
 
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-
         // Would upload the pixels to the graphics card; there is none.
         public void Apply() { }
     }
