@@ -68,8 +68,16 @@ public class CarAI : MonoBehaviour {
 	}
 
 	IEnumerator WaitForGameManager () {
-		while (GameManagerSoccer.instance == null) {
+		while (GameManagerSoccer.instance == null && GameManagerNBARL.instance == null) {
 			yield return new WaitForEndOfFrame ();
+		}
+
+		if (GameManagerSoccer.instance == null) {
+			while (GameManagerNBARL.instance.ball == null) {
+				yield return new WaitForEndOfFrame ();
+			}
+			InitNBARL ();
+			yield break;
 		}
 
 		while (GameManagerSoccer.instance.ballGo == null) {
@@ -94,6 +102,20 @@ public class CarAI : MonoBehaviour {
 		accuracy = isAlly ? 40 : GameManagerSoccer.instance.aiAccuracy;
 		GameManagerSoccer.instance.isCpuCarUp = true;
     }
+
+	// The basketball-style mode hands on its own ball, player car and goals.
+	void InitNBARL () {
+		GameManagerNBARL gm = GameManagerNBARL.instance;
+		ballObj = gm.ball;
+		ballTrf = ballObj.transform;
+		playerCar = gm.playerCar;
+		aiGoal = isAlly ? gm.goalP1 : gm.goalP2;
+		playerGoal = isAlly ? gm.goalP2 : gm.goalP1;
+		aiRgb = aiVC.rbody;
+		ballRgb = ballObj.GetComponent<Rigidbody>();
+		jumpForce = GameGlobalsSoccer.jumpForce;
+		accuracy = isAlly ? 40 : gm.aiAccuracy;
+	}
 
 	void FixedUpdate () {
 

@@ -30,7 +30,7 @@ public class CarSelector : MonoBehaviour {
 	}
 
 	IEnumerator WaitForGameManager () {
-		while (GameManagerSoccer.instance == null) {
+		while (GameManagerSoccer.instance == null && GameManagerNBARL.instance == null) {
 			yield return new WaitForEndOfFrame ();
 		}
 
@@ -72,6 +72,13 @@ public class CarSelector : MonoBehaviour {
 				GameManagerSoccer.instance.cpuCar2AdditControls = carArray [carModelSelected].GetComponentInChildren<AdditionalControls> ();
 				GameManagerSoccer.instance.isCpuCar2Up = true;
 			}
+		}
+		else if (GameManagerNBARL.instance != null) {
+			// The basketball manager holds its cars itself and only waits for them to be up.
+			if (tag.CompareTo ("Player") == 0)
+				GameManagerNBARL.instance.isPlayerCarUp = true;
+			else
+				GameManagerNBARL.instance.isPlayer2CarUp = true;
 		}
 
 	}

@@ -285,6 +285,7 @@ public class GameManagerNBARL : MonoBehaviour
         }
 
         ball = BallSelector.instance.ActiveBall ();
+        ball.SetActive (true);
 
         if (gameType == 0) {
             while (!isPlayerCarUp) {
@@ -704,6 +705,8 @@ public class GameManagerNBARL : MonoBehaviour
                 }
             }
 
+            GameGlobalsSoccer.p1Points = p1Points;
+            GameGlobalsSoccer.p2Points = p2Points;
             Invoke ("EndTripleContest", 5);
         } else {
             GameGlobalsSoccer.currentTime = 0;
