@@ -8,7 +8,6 @@ using Xunit;
 /// <summary>Basketball-style mode, GameManagerNBARL: match and triple contest (jobs 6 to 8).</summary>
 public class BasketTests : World
 {
-
 	static GameObject Tagged(string tag, GameObject parent = null) {
 		GameObject go = Make(tag, parent);
 		go.tag = tag;
