@@ -57,14 +57,17 @@ public class Ball : MonoBehaviour {
 			isGrounded = true;
 
 		// goaler records the side of the last car whose root it touched. In non-zero game types, a
-		// player touch also stops the turn timer.
+		// player touch also stops the turn timer; player two kicks with the CarAI car.
 		if (col.transform.root.tag.CompareTo("Player") == 0 || col.transform.root.tag.CompareTo("Player2") == 0) {
 			goaler = "Player";
 			if (GameGlobalsSoccer.gameTypeNumber > 0)
 				GameManagerSoccer.instance.StopTurnTime ();
 		}
-		else if (col.transform.root.tag.CompareTo("CarAI") == 0 || col.transform.root.tag.CompareTo("CarAI2") == 0)
+		else if (col.transform.root.tag.CompareTo("CarAI") == 0 || col.transform.root.tag.CompareTo("CarAI2") == 0) {
 			goaler = "CarAI";
+			if (GameGlobalsSoccer.gameTypeNumber > 0)
+				GameManagerSoccer.instance.StopTurnTime ();
+		}
 
 	}
 
