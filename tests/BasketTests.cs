@@ -176,28 +176,21 @@ public class BasketTests : World
 		return new[] { ramp, ActiveIndex(ramps[ramp].GetComponent<RampsTriggersManager>().rampTriggers) };
 	}
 
-	// Errors are not checked here: CarAI throws once the match begins (see the skipped test below).
-	[Fact]
-	public void Match_CountsDownFiveToZeroThenRunsTheClock() {
-		Scene(0);
-		Text count = GameManagerNBARL.instance.timeToStart;
-		string shown = "";
-		Assert.True(EngineHost.RunUntil(() => {
-			shown += count.text == "" || shown.EndsWith(count.text) ? "" : count.text;
-			return GameManagerNBARL.instance.scorePanel.activeSelf;
-		}, 7));
-		Assert.Equal("543210", shown);
-		Assert.False(count.transform.parent.gameObject.activeSelf);
-		Assert.Equal("2:00", GameManagerNBARL.instance.matchTime.text);
-		EngineHost.Run(10);
-		Assert.Equal("1:50", GameManagerNBARL.instance.matchTime.text);
-	}
-
 	[Fact]
 	public void Match_GoalScoresAndKeepsAfterReloadThenEndsWithAchievementAndLeaderboard() {
 		Scene(0);
-		GameManagerNBARL gm = Kickoff();
+		GameManagerNBARL gm = GameManagerNBARL.instance;
+		Text count = gm.timeToStart;
+		string shown = "";
+		Assert.True(EngineHost.RunUntil(() => {
+			shown += count.text == "" || shown.EndsWith(count.text) ? "" : count.text;
+			return gm.scorePanel.activeSelf;
+		}, 7));
+		Assert.Equal("543210", shown);
+		Assert.False(count.transform.parent.gameObject.activeSelf);
+		Assert.Equal("2:00", gm.matchTime.text);
 		EngineHost.Run(10);
+		Assert.Equal("1:50", gm.matchTime.text);
 		GameObject ball = BallSelector.instance.ActiveBall();
 		ball.SendMessage("OnCollisionEnter", new Collision(gm.playerAdditControls.gameObject));
 		Hoop("GoalP2", ball);

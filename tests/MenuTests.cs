@@ -173,6 +173,7 @@ public class MenuTests : World
 		fx.SetFloat("SoundFxVol", -10);
 		AudioSource[] tracks = new AudioSource[2];
 		EngineHost.Build(() => {
+			Make<EventManager>("Events");
 			InGameMusic m = Make<InGameMusic>("Music");
 			m.musicMixer = music;
 			m.soundFxMixer = fx;
@@ -185,7 +186,7 @@ public class MenuTests : World
 		fx.GetFloat("SoundFxVol", out v);
 		Assert.Equal(-10f, v);
 		Assert.True(tracks[1].isPlaying && !tracks[0].isPlaying);
-		EventManager.NotifyMatchEnded(1, 0);
+		EventManager.instance.OnMatchEndedTriggerEvent(1, 0);
 		Assert.Equal(-1, PlayerPrefs.GetInt("InGameMusic"));
 	}
 
@@ -198,7 +199,10 @@ public class MenuTests : World
 			GameManagerSoccer.instance = gm.AddComponent<GameManagerSoccer>();
 			GameManagerSoccer.instance.gameType = gameType;
 			Make("BallCircle").tag = "BallCircle";
+			Make<EventManager>("Events");
 			ball = Make<Rigidbody>("Ball", Make<BallSelector>("Balls").gameObject).gameObject;
+			ball.tag = "Ball";
+			ball.AddComponent<Collider>();
 			ball.AddComponent<Ball>();
 			Audience a = Make<Audience>("Crowd");
 			a.audienceLoopSounds = new AudioSource[0];
@@ -219,7 +223,9 @@ public class MenuTests : World
 	[InlineData(1, "GoalP1", 0)]
 	public void CrowdClapsOrBoosAGoal(int gameType, string goal, int sound) {
 		AudioSource[] s = Crowd(gameType);
-		EventManager.NotifyGoal(goal);
+		GameObject g = Make<Goal>(goal).gameObject;
+		g.tag = goal;
+		g.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("Ball").GetComponent<Collider>());
 		Assert.True(s[sound].isPlaying && !s[1 - sound].isPlaying);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -230,7 +236,7 @@ public class MenuTests : World
 	[InlineData(1, 0, 0, 1)]
 	public void CrowdClapsOrBoosTheEndOfAMatch(int gameType, int p1, int p2, int sound) {
 		AudioSource[] s = Crowd(gameType);
-		EventManager.NotifyMatchEnded(p1, p2);
+		EventManager.instance.OnMatchEndedTriggerEvent(p1, p2);
 		Assert.True(s[sound].isPlaying && !s[1 - sound].isPlaying);
 	}
 

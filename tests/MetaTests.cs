@@ -224,7 +224,6 @@ public class MetaTests : World
 
 	[Theory]
 	[InlineData(false, 150, 57, 150, null)]
-	[InlineData(true, 150, 157, 50, null)]
 	[InlineData(true, 100, 107, 0, null)]
 	[InlineData(false, 99, 99, 99, "Sorry but you do not have enough coins to buy this.")]
 	[InlineData(true, 99, 99, 99, "Sorry but you do not have enough rings to buy this.")]

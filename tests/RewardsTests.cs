@@ -212,7 +212,7 @@ public class RewardsTests : World
 	}
 
 	// The match scene: rewards of 10 coins, 1 ring and 4 fans a goal of difference, the end panel.
-	EndPanelSetter EndScene(int gameType) {
+	EndPanelSetter EndScene() {
 		EndPanelSetter end = null;
 		EngineHost.Build(() => {
 			SkinInfo team = ScriptableObject.CreateInstance<SkinInfo>();
@@ -225,9 +225,7 @@ public class RewardsTests : World
 			foreach (string tag in new[] { "MainCamera", "StartPosP1", "StartPosP2", "StartPosBall" }) {
 				Make(tag).tag = tag;
 			}
-			GameManagerSoccer soccer = Make<GameManagerSoccer>("GameManagerSoccer");
-			soccer.enabled = false;
-			soccer.gameType = gameType;
+			Make<GameManagerSoccer>("GameManagerSoccer").enabled = false;
 			RewardManager rewards = Make<RewardManager>("Rewards");
 			rewards.coinsFactor = 10;
 			rewards.ringsFactor = 1;
@@ -256,7 +254,7 @@ public class RewardsTests : World
 	[InlineData(2, 2, "Draw", 0, 0, "+")]
 	[InlineData(1, 3, "You Lose", 0, -4, "-")]
 	public void MatchEndShowsResultAndPaysByGoalDifference(int p1, int p2, string title, int coins, int fans, string symbol) {
-		EndPanelSetter end = EndScene(0);
+		EndPanelSetter end = EndScene();
 		GameManager.EndAllStarGame(p1, p2);
 		Assert.True(end.endPanel.activeSelf);
 		Assert.Equal(title, end.titleText.text);
@@ -272,17 +270,6 @@ public class RewardsTests : World
 		Assert.Equal(fans, GameManager.fans);
 		Assert.False(end.packImage.transform.parent.gameObject.activeSelf);
 		Assert.Empty(EngineHost.Errors);
-	}
-
-	[Fact]
-	public void FreeKickEndShowsNoOpponentAndPaysNothing() {
-		EndPanelSetter end = EndScene(1);
-		GameManager.EndFreeKickGame(2, 0);
-		Assert.Equal("You cannot win, neither lose...", end.titleText.text);
-		Assert.False(end.p2Result.enabled);
-		Assert.False(end.p2Logo.enabled);
-		Assert.Equal("0", end.coinsText.text);
-		Assert.Equal(0, GameManager.coins);
 	}
 
 	[Theory]

@@ -319,7 +319,9 @@ public class SoccerTests : World
 		Assert.True(end.endPanel.activeSelf);
 		Assert.Equal("You cannot win, neither lose...", end.titleText.text);
 		Assert.Equal("1", end.p1Result.text);
-		Assert.False(end.p2Result.enabled);
+		Assert.False(end.p2Result.enabled || end.p2Logo.enabled);
+		Assert.Equal("0", end.coinsText.text);
+		Assert.Equal(0, GameManager.coins);
 		Assert.Empty(EngineHost.Errors);
 		// B4: back on the options screen, a new contest starts from its first kick with no results.
 		EngineHost.OpenScene("Menu");
