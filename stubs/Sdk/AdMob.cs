@@ -12,20 +12,13 @@ public enum GADBannerSize
 public class GoogleMobileAdBanner
 {
     public int id { get; private set; }
-    public TextAnchor anchor { get; private set; }
-    public GADBannerSize size { get; private set; }
     public bool IsLoaded { get; private set; }
     public bool IsOnScreen { get; private set; }
     public bool ShowOnLoad = true;
 
-    // Host-visible count of the refreshes asked for.
-    public int refreshCount { get; private set; }
-
-    public GoogleMobileAdBanner(int id, TextAnchor anchor, GADBannerSize size)
+    public GoogleMobileAdBanner(int id)
     {
         this.id = id;
-        this.anchor = anchor;
-        this.size = size;
     }
 
     internal void Load()
@@ -53,7 +46,6 @@ public class GoogleMobileAdBanner
 
     public void Refresh()
     {
-        refreshCount++;
     }
 
     internal void Destroy()
@@ -89,7 +81,7 @@ public static class GoogleMobileAd
 
     public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
     {
-        GoogleMobileAdBanner banner = new GoogleMobileAdBanner(++nextBannerId, anchor, size);
+        GoogleMobileAdBanner banner = new GoogleMobileAdBanner(++nextBannerId);
         banners[banner.id] = banner;
         banner.Load();
         return banner;

@@ -1,6 +1,6 @@
 // Stand-in for the Audience Network SDK (namespace AudienceNetwork): banners, interstitials and native ads
-// load at once as blank ads and raise the delegates the scripts set; Click() is the host's tap on an ad.
-// No network.
+// load at once as blank ads and raise the delegates the scripts set; a native ad's call-to-action buttons
+// raise its click. No network.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,22 +39,16 @@ namespace AudienceNetwork
         public Action AdViewDidClick;
 
         public string placementId { get; private set; }
-        public AdSize size { get; private set; }
-        public GameObject registeredObject { get; private set; }
         public bool isLoaded { get; private set; }
-        public bool isShown { get; private set; }
-        public double shownAtY { get; private set; }
         bool disposed;
 
         public AdView(string placementId, AdSize size)
         {
             this.placementId = placementId;
-            this.size = size;
         }
 
         public void Register(GameObject gameObject)
         {
-            registeredObject = gameObject;
         }
 
         public void LoadAd()
@@ -74,21 +68,13 @@ namespace AudienceNetwork
             {
                 return false;
             }
-            isShown = true;
-            shownAtY = y;
             if (AdViewWillLogImpression != null) AdViewWillLogImpression();
             return true;
-        }
-
-        public void Click()
-        {
-            if (isShown && AdViewDidClick != null) AdViewDidClick();
         }
 
         public void Dispose()
         {
             disposed = true;
-            isShown = false;
             isLoaded = false;
         }
 
@@ -106,9 +92,7 @@ namespace AudienceNetwork
         public Action InterstitialAdDidClick;
 
         public string placementId { get; private set; }
-        public GameObject registeredObject { get; private set; }
         public bool isLoaded { get; private set; }
-        public bool isShown { get; private set; }
         bool disposed;
 
         public InterstitialAd(string placementId)
@@ -118,7 +102,6 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            registeredObject = gameObject;
         }
 
         public void LoadAd()
@@ -140,20 +123,13 @@ namespace AudienceNetwork
                 return false;
             }
             isLoaded = false;
-            isShown = true;
             if (InterstitialAdWillLogImpression != null) InterstitialAdWillLogImpression();
             return true;
-        }
-
-        public void Click()
-        {
-            if (isShown && InterstitialAdDidClick != null) InterstitialAdDidClick();
         }
 
         public void Dispose()
         {
             disposed = true;
-            isShown = false;
             isLoaded = false;
         }
     }

@@ -41,9 +41,6 @@ public class FB_AppRequestResult : FB_Result
 
 public class FB_AppRequest
 {
-    public string Title;
-    public string Message;
-    public string Data;
     public string[] To;
     public FB_AppRequestState State = FB_AppRequestState.PENDING;
     public FB_RequestActionType ActionType;
@@ -125,25 +122,25 @@ public class SPFacebook : Singleton<SPFacebook>
 
     public void SendGift(string title, string message, string objectId, string data, string[] to)
     {
-        SendRequest(FB_RequestActionType.SEND, title, message, objectId, to);
+        SendRequest(FB_RequestActionType.SEND, to);
     }
 
     public void AskGift(string title, string message, string objectId, string data, string[] to)
     {
-        SendRequest(FB_RequestActionType.ASKFOR, title, message, objectId, to);
+        SendRequest(FB_RequestActionType.ASKFOR, to);
     }
 
     public void SendInvite(string title, string message, string data, string[] to)
     {
-        SendRequest(FB_RequestActionType.NONE, title, message, data, to);
+        SendRequest(FB_RequestActionType.NONE, to);
     }
 
-    void SendRequest(FB_RequestActionType type, string title, string message, string data, string[] to)
+    void SendRequest(FB_RequestActionType type, string[] to)
     {
         string error = Check();
         if (error == null)
         {
-            sentRequests.Add(new FB_AppRequest { Title = title, Message = message, Data = data, To = to, ActionType = type });
+            sentRequests.Add(new FB_AppRequest { To = to, ActionType = type });
         }
         if (OnAppRequestCompleteAction != null) OnAppRequestCompleteAction(new FB_AppRequestResult(error));
     }

@@ -33,13 +33,7 @@ public class UM_Score
 
 public class UM_Leaderboard
 {
-    public string Id { get; private set; }
     internal long best = long.MinValue;
-
-    public UM_Leaderboard(string id)
-    {
-        Id = id;
-    }
 
     // One best score is kept, whatever the span and collection.
     public UM_Score GetCurrentPlayerScore(UM_TimeSpan span, UM_CollectionType collection)
@@ -144,7 +138,7 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
         UM_Leaderboard leaderboard;
         if (!leaderboards.TryGetValue(leaderboardId, out leaderboard))
         {
-            leaderboard = new UM_Leaderboard(leaderboardId);
+            leaderboard = new UM_Leaderboard();
             leaderboards[leaderboardId] = leaderboard;
         }
         leaderboard.best = Math.Max(leaderboard.best, score);

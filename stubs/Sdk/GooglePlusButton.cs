@@ -1,5 +1,5 @@
 // Stand-in for the Android native Google+ button (AN_PlusButton, AN_PlusBtnSize, AN_PlusBtnAnnotation):
-// keeps its settings and whether it shows; Click() is the host's tap, raised only while it shows.
+// keeps its position and whether it shows; Click() is the host's tap, raised only while it shows.
 using System;
 using UnityEngine;
 
@@ -17,25 +17,16 @@ public class AN_PlusButton
 {
     public event Action ButtonClicked;
 
-    public string url { get; private set; }
-    public AN_PlusBtnSize size { get; private set; }
-    public AN_PlusBtnAnnotation annotation { get; private set; }
-    public TextAnchor gravity { get; private set; }
     public int x { get; private set; }
     public int y { get; private set; }
     public bool IsShowed { get; private set; }
-    public int refreshCount { get; private set; }
 
     public AN_PlusButton(string url, AN_PlusBtnSize size, AN_PlusBtnAnnotation annotation)
     {
-        this.url = url;
-        this.size = size;
-        this.annotation = annotation;
     }
 
     public void SetGravity(TextAnchor gravity)
     {
-        this.gravity = gravity;
     }
 
     public void SetPosition(int x, int y)
@@ -56,7 +47,6 @@ public class AN_PlusButton
 
     public void Refresh()
     {
-        refreshCount++;
     }
 
     public void Click()

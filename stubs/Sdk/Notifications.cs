@@ -8,8 +8,6 @@ public class UM_NotificationController : Singleton<UM_NotificationController>
     public class Notification
     {
         public int id;
-        public string title;
-        public string message;
         public int seconds;
     }
 
@@ -18,7 +16,7 @@ public class UM_NotificationController : Singleton<UM_NotificationController>
 
     public int ScheduleLocalNotification(string title, string message, int seconds)
     {
-        Notification notification = new Notification { id = ++lastId, title = title, message = message, seconds = seconds };
+        Notification notification = new Notification { id = ++lastId, seconds = seconds };
         scheduled.Add(notification);
         return notification.id;
     }

@@ -8,18 +8,14 @@ using SA.Common.Pattern;
 public class SharedItem
 {
     public string target;
-    public string title;
     public string message;
-    // Callers may destroy the image once the share returns, hence hasImage.
-    public Texture2D image;
+    // Callers may destroy the image once the share returns, so only whether there was one is kept.
     public bool hasImage;
 
-    public SharedItem(string target, string title, string message, Texture2D image)
+    public SharedItem(string target, string message, Texture2D image)
     {
         this.target = target;
-        this.title = title;
         this.message = message;
-        this.image = image;
         hasImage = image != null;
     }
 }
@@ -39,12 +35,12 @@ public static class SPShareUtility
 
     public static void ShareMedia(string title, string message, Texture2D image)
     {
-        shared.Add(new SharedItem("system", title, message, image));
+        shared.Add(new SharedItem("system", message, image));
     }
 
     public static void WhatsappShare(string message, Texture2D image)
     {
-        shared.Add(new SharedItem("whatsapp", null, message, image));
+        shared.Add(new SharedItem("whatsapp", message, image));
     }
 }
 
@@ -72,7 +68,7 @@ public class SPInstagram : Singleton<SPInstagram>
             Complete(InstagramPostResult.NO_IMAGE);
             return;
         }
-        posts.Add(new SharedItem("instagram", null, message, image));
+        posts.Add(new SharedItem("instagram", message, image));
         Complete(InstagramPostResult.SUCCESS);
     }
 

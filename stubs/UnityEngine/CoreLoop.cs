@@ -24,14 +24,14 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Timer> timers = new List<Timer>();
-		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		internal static bool InFrame;
 		internal static int deferring;
 		internal static bool Deferring { get { return deferring > 0; } }
 
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static Scene activeScene = new Scene("", -1);
+		static Scene activeScene = new Scene("");
 		static string pendingScene;
 		static AsyncOperation pendingOperation;
 		static Vector2? pendingClick;
@@ -61,10 +61,9 @@ namespace UnityEngine
 			coroutines.Clear();
 			timers.Clear();
 			scenes.Clear();
-			keysHeld.Clear();
 			keysDown.Clear();
 			keysUp.Clear();
-			activeScene = new Scene("", -1);
+			activeScene = new Scene("");
 			pendingScene = null;
 			pendingOperation = null;
 			pendingClick = null;
@@ -176,19 +175,16 @@ namespace UnityEngine
 		}
 
 		public static void KeyDown(KeyCode key) {
-			keysHeld.Add(key);
 			keysDown.Add(key);
 		}
 
 		public static void KeyUp(KeyCode key) {
-			keysHeld.Remove(key);
 			keysUp.Add(key);
 		}
 
 		static void Frame() {
 			InFrame = true;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			float dt = FrameTime * Time.timeScale;
 			RunStarts();
 			fixedAccumulator += dt;
@@ -449,7 +445,7 @@ namespace UnityEngine
 				}
 			}
 			int index = scenes.FindIndex(s => s.Key == name);
-			activeScene = new Scene(name, index);
+			activeScene = new Scene(name);
 			if (index >= 0) {
 				Build(scenes[index].Value);
 			}
@@ -462,7 +458,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime;
+		public static float time, deltaTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount;
@@ -471,7 +467,7 @@ namespace UnityEngine
 
 		internal static void Reset() {
 			elapsed = 0;
-			time = deltaTime = unscaledDeltaTime = 0f;
+			time = deltaTime = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			frameCount = 0;
@@ -554,15 +550,12 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		readonly string sceneName;
-		readonly int index;
 
-		internal Scene(string name, int buildIndex) {
+		internal Scene(string name) {
 			sceneName = name;
-			index = buildIndex;
 		}
 
 		public string name { get { return sceneName; } }
-		public int buildIndex { get { return index; } }
 	}
 
 	public static class SceneManager

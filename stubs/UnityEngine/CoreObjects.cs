@@ -20,8 +20,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 		public override int GetHashCode() { return id; }
@@ -134,8 +132,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -145,8 +141,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] componentTypes) {
 			this.name = name;
@@ -169,8 +163,6 @@ namespace UnityEngine
 		public bool activeInHierarchy {
 			get { return !destroyed && active && (trf.parent == null || trf.parent.gameObject.activeInHierarchy); }
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (value == active || destroyed) {
@@ -257,11 +249,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
+		public void SendMessage(string methodName, object value) {
 			if (!activeInHierarchy) {
 				return;
 			}
@@ -403,16 +391,10 @@ namespace UnityEngine
 			set { owner.tag = value; }
 		}
 
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -437,8 +419,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return live; } }
-
 		internal override Component CloneFor(GameObject go) {
 			Behaviour b = (Behaviour)base.CloneFor(go);
 			b.awoken = b.started = b.live = false;
@@ -455,14 +435,11 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
 		}
 
-		public void StopCoroutine(Coroutine routine) { EngineHost.coroutines.Remove(routine); }
 		public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) {
 			EngineHost.Schedule(Time.time + time, this, () => EngineHost.Send(this, methodName));
 		}
-
-		public void CancelInvoke() { EngineHost.timers.RemoveAll(t => t.owner == this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -480,7 +457,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTrf;
 		internal List<Transform> children = new List<Transform>();
@@ -557,7 +534,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
@@ -573,8 +549,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle) {
 			localRotation = localRotation * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
 		}
-
-		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 
 		public Transform root { get { return parentTrf == null ? this : parentTrf.root; } }
 		public int childCount { get { return children.Count; } }
@@ -592,14 +566,11 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string n) { return Find(n); }
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
 	public sealed class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition;
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		public Rect rect {

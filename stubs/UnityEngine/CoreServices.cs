@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 
 		static T Get<T>(string key, T defaultValue) {
@@ -81,11 +80,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, F, S }
+	public enum KeyCode { F, S }
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return EngineHost.keysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return EngineHost.keysUp.Contains(key); }
 	}

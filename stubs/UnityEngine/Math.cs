@@ -198,8 +198,6 @@ namespace UnityEngine
             return new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
         }
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
@@ -232,7 +230,6 @@ namespace UnityEngine
         public static float Cos(float f) { return MathF.Cos(f); }
         public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
     }
 
     public struct Color
