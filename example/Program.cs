@@ -135,7 +135,6 @@ static class Program
 		rm.ringsFactor = 2;
 		rm.fansFactor = 50;
 		Add<GoalRewardManager>("GoalPack");
-		Add<ClockManager>("Slot").gameObject.AddComponent<SlotManager>().slotId = "slot1";
 		GameObject balls = Go("Balls");
 		for (int i = 0; i < 3; i++) {
 			GameObject ball = Go("Ball" + i, balls, true, "Ball");
