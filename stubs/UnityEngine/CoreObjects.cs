@@ -310,9 +310,9 @@ namespace UnityEngine
 					Remap(c, map);
 				}
 			}
-			if (trf.parent != null) {
-				copy.trf.SetParent(trf.parent, false);
-			}
+			// The clone stands at the root, where the original stands in the world.
+			copy.trf.localPosition = trf.position;
+			copy.trf.localRotation = trf.rotation;
 			if (copy.activeInHierarchy) {
 				EngineHost.WakeTree(copy);
 			}
