@@ -89,32 +89,29 @@ public class CarAI : MonoBehaviour {
 	}
 
 	void Init () {
-		ballObj = GameManagerSoccer.instance.ballGo;
-		ballTrf = ballObj.transform;
-		playerCar = GameManagerSoccer.instance.playerCar;
-		// aiGoal is the goal this car drives toward. Allies use goalP1, opponents use goalP2.
-		aiGoal = isAlly ? GameManagerSoccer.instance.goalP1 : GameManagerSoccer.instance.goalP2;
-		playerGoal = isAlly ? GameManagerSoccer.instance.goalP2 : GameManagerSoccer.instance.goalP1;
-		aiRgb = aiVC.rbody;
-		ballRgb = ballObj.GetComponent<Rigidbody>();
-		jumpForce = GameGlobalsSoccer.jumpForce;
-		// Allies always re-plan every 41 steps. Opponents take their accuracy from the manager.
-		accuracy = isAlly ? 40 : GameManagerSoccer.instance.aiAccuracy;
+		GameManagerSoccer gm = GameManagerSoccer.instance;
+		InitFrom (gm.ballGo, gm.playerCar, gm.goalP1, gm.goalP2, gm.aiAccuracy);
 		GameManagerSoccer.instance.isCpuCarUp = true;
     }
 
 	// The basketball-style mode hands on its own ball, player car and goals.
 	void InitNBARL () {
 		GameManagerNBARL gm = GameManagerNBARL.instance;
-		ballObj = gm.ball;
+		InitFrom (gm.ball, gm.playerCar, gm.goalP1, gm.goalP2, gm.aiAccuracy);
+	}
+
+	void InitFrom (GameObject ballGo, GameObject player, GameObject goalP1, GameObject goalP2, int aiAccuracy) {
+		ballObj = ballGo;
 		ballTrf = ballObj.transform;
-		playerCar = gm.playerCar;
-		aiGoal = isAlly ? gm.goalP1 : gm.goalP2;
-		playerGoal = isAlly ? gm.goalP2 : gm.goalP1;
+		playerCar = player;
+		// aiGoal is the goal this car drives toward. Allies use goalP1, opponents use goalP2.
+		aiGoal = isAlly ? goalP1 : goalP2;
+		playerGoal = isAlly ? goalP2 : goalP1;
 		aiRgb = aiVC.rbody;
 		ballRgb = ballObj.GetComponent<Rigidbody>();
 		jumpForce = GameGlobalsSoccer.jumpForce;
-		accuracy = isAlly ? 40 : gm.aiAccuracy;
+		// Allies always re-plan every 41 steps. Opponents take their accuracy from the manager.
+		accuracy = isAlly ? 40 : aiAccuracy;
 	}
 
 	void FixedUpdate () {
