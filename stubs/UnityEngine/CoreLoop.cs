@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static int ScreenWidth = 1280, ScreenHeight = 720;
 		public static string PersistentDataPath;
 		public static string LastOpenedUrl;
-		public static bool EchoLogs;
 		public static readonly List<string> Logs = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
 

@@ -74,9 +74,6 @@ namespace UnityEngine
 			if (error) {
 				EngineHost.Errors.Add(text);
 			}
-			if (EngineHost.EchoLogs) {
-				Console.WriteLine(text);
-			}
 		}
 	}
 
