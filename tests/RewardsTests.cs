@@ -64,9 +64,18 @@ public class RewardsTests : World
 	[Fact]
 	public void GoalPackFillsWithMatchGoalsThenOpensAndWaits() {
 		BasketPackSetter pack = null;
+		PackSetter cards = null;
 		EngineHost.RegisterScene("Menu", () => {
 			Make<AnalyticsManager>("Analytics");
-			GameObject go = Make("GoalPack");
+			cards = Make<PackSetter>("Canvas");
+			cards.gamePanel = Make("Game", cards.gameObject);
+			cards.packPanel = Make("Shop", cards.gameObject);
+			cards.garagePanel = Make("Garage", cards.gameObject);
+			cards.topPanel = Make("Top", cards.gameObject);
+			cards.openPackPanel = Make("OpenPack", cards.gameObject);
+			cards.cards = new List<CardSetter> { Make<CardSetter>("Card", cards.openPackPanel) };
+			cards.cards[0].button = cards.cards[0].gameObject.AddComponent<Button>();
+			GameObject go = Make("GoalPack", cards.gamePanel);
 			go.AddComponent<ClockManager>().hours = 4;
 			GoalRewardManager goals = go.AddComponent<GoalRewardManager>();
 			goals.goalsRequired = 5;
@@ -98,6 +107,10 @@ public class RewardsTests : World
 		pack.button.onClick.Invoke();
 		EngineHost.Run(0.6f);
 		Assert.Equal(1, opened);
+		Assert.False(cards.gamePanel.activeSelf);
+		Assert.Empty(EngineHost.Errors);
+		cards.cards[0].button.onClick.Invoke();
+		EngineHost.Step();
 		Assert.True(pack.nextState.activeSelf);
 		Assert.StartsWith("03:59:", pack.time.text);
 		GameManager.EndAllStarGame(2, 0);

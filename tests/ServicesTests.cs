@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using AudienceNetwork;
 using SA.Analytics.Google;
@@ -352,10 +353,12 @@ public class ServicesTests : World
 		NotificationsManager.CreateNotification("slot1", "Booster ready", "Open it", 3600);
 		NotificationsManager.CreateNotification("slot2", "Booster ready", "Open it", 7200);
 		NotificationsManager.CancelNotification("slot3");
-		UM_NotificationController notifications = Singleton<UM_NotificationController>.Instance;
-		Assert.Equal(2, notifications.scheduled.Count);
+		Assert.Equal(2, Singleton<UM_NotificationController>.Instance.scheduled.Count);
+		Restart();
+		NotificationsManager.CreateNotification("slot3", "Booster ready", "Open it", 1800);
 		NotificationsManager.CancelNotification("slot1");
-		Assert.Equal(7200, Assert.Single(notifications.scheduled).seconds);
+		UM_NotificationController notifications = Singleton<UM_NotificationController>.Instance;
+		Assert.Equal(new[] { 7200, 1800 }, notifications.scheduled.Select(n => n.seconds));
 		NotificationsManager.CancelAllNotifications();
 		Assert.Empty(notifications.scheduled);
 	}

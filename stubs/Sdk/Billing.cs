@@ -39,7 +39,7 @@ public class UM_BillingClient
     public bool IsConnected { get; private set; }
 
     // Ids of the products paid for, in order.
-    public readonly List<string> purchasedIds = new List<string>();
+    readonly List<string> purchasedIds = new List<string>();
 
     internal readonly List<string> grantedIds = new List<string>();
 

@@ -11,12 +11,30 @@ public class UM_NotificationController : Singleton<UM_NotificationController>
         public int seconds;
     }
 
-    public readonly List<Notification> scheduled = new List<Notification>();
-    int lastId;
+    // The device's schedule and last id: a restart of the game keeps them (readonly statics are not reset),
+    // a fresh world drops them (EngineHost.Reset calls ForgetDevice).
+    sealed class Device
+    {
+        public readonly List<Notification> scheduled = new List<Notification>();
+        public int lastId;
+    }
+
+    static readonly Device device = new Device();
+
+    public List<Notification> scheduled
+    {
+        get { return device.scheduled; }
+    }
+
+    internal static void ForgetDevice()
+    {
+        device.scheduled.Clear();
+        device.lastId = 0;
+    }
 
     public int ScheduleLocalNotification(string title, string message, int seconds)
     {
-        Notification notification = new Notification { id = ++lastId, seconds = seconds };
+        Notification notification = new Notification { id = ++device.lastId, seconds = seconds };
         scheduled.Add(notification);
         return notification.id;
     }

@@ -73,6 +73,7 @@ namespace UnityEngine
 			ScreenHeight = 720;
 			if (!keepSaves || PersistentDataPath == null) {
 				PlayerPrefs.DeleteAll();
+				UM_NotificationController.ForgetDevice();
 				if (PersistentDataPath != null && Directory.Exists(PersistentDataPath)) {
 					Directory.Delete(PersistentDataPath, true);
 				}
@@ -286,14 +287,14 @@ namespace UnityEngine
 		}
 
 		static void SleepTree(GameObject go) {
-			if (!go.activeSelf && go.components.Find(c => c is Behaviour && ((Behaviour)c).live) == null) {
-				return;
-			}
 			foreach (Component c in go.components.ToArray()) {
 				Sleep(c);
 			}
 			foreach (Transform child in go.transform.children.ToArray()) {
-				SleepTree(child.gameObject);
+				GameObject g = child.gameObject;
+				if (g.activeSelf || g.components.Find(c => c is Behaviour && ((Behaviour)c).live) != null) {
+					SleepTree(g);
+				}
 			}
 		}
 
