@@ -27,6 +27,7 @@ public class PauseButtons : MonoBehaviour
         PauseManager.instance.Resume();
 
         Debug.Log("Retry");
+        ClearMatch();
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
@@ -37,6 +38,15 @@ public class PauseButtons : MonoBehaviour
         PauseManager.instance.Resume();
 
         Debug.Log("Menu");
+        ClearMatch();
         SceneManager.LoadScene("MainMenu");
+    }
+
+    // No match is left running: the next one starts fresh.
+    void ClearMatch()
+    {
+        GameGlobalsSoccer.currentTime = 0;
+        GameGlobalsSoccer.currentFreeKickPoint = -1;
+        GameGlobalsSoccer.isPlayerOneTurn = true;
     }
 }

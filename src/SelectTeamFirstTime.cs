@@ -39,7 +39,7 @@ public class SelectTeamFirstTime : MonoBehaviour {
 		// example car 2, team 3 gives 13.
 		caddySkins [idSelected].unlocked = true;
 		for (int i = 0; i < GameManager.cars.Count; i++) {
-			GameManager.skins[(5 * i) + idSelected].unlockedAtStart = true;
+			GameManager.skins[(5 * i) + idSelected].unlocked = true;
 		}
 		GameManager.skins[idSelected].SelectSkin ();
 		gameObject.SetActive (false);

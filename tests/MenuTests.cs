@@ -98,11 +98,11 @@ public class MenuTests : World
 		Assert.False(s.gameObject.activeSelf);
 		Assert.True(GameManager.skins[2].selected);
 		Assert.True(GameManager.skins[2].unlocked);
-		Assert.True(GameManager.skins[7].unlockedAtStart);
 		Assert.Empty(EngineHost.Errors);
 		Restart();
 		Assert.False(TeamPicker(out s).activeSelf);
 		Assert.True(GameManager.skins[2].selected);
+		Assert.True(GameManager.skins[7].unlocked);
 	}
 
 	[Fact]
@@ -135,8 +135,14 @@ public class MenuTests : World
 		b.Resume();
 		Assert.False(PauseManager.instance.pausePanel.activeSelf);
 		b.Pause();
+		GameGlobalsSoccer.currentTime = 115;
+		GameGlobalsSoccer.currentFreeKickPoint = 1;
+		GameGlobalsSoccer.isPlayerOneTurn = false;
 		typeof(PauseButtons).GetMethod(button).Invoke(b, null);
 		EngineHost.Step();
+		Assert.Equal(0, GameGlobalsSoccer.currentTime);
+		Assert.Equal(-1, GameGlobalsSoccer.currentFreeKickPoint);
+		Assert.True(GameGlobalsSoccer.isPlayerOneTurn);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(scene, SceneManager.GetActiveScene().name);
 		Assert.Equal(builds, built);
