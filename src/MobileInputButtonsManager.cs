@@ -7,6 +7,7 @@ public class MobileInputButtonsManager : MonoBehaviour
 
     public Button btnJump;
     public Button btnChangeCamera;
+    public MobileBrakeButton btnBrake;
 
     GameObject playerCar;
     [SerializeField]
@@ -50,6 +51,7 @@ public class MobileInputButtonsManager : MonoBehaviour
         }
         carController = playerCar.GetComponentInChildren<AdditionalControls>();
         changeCameraController = playerCar.GetComponent<ChangeCameraTarget>();
+        btnBrake.AssignCarController(carController);
 
         // Listeners are added only after the car is found, so a button tap before that does
         // nothing instead of hitting a null controller.

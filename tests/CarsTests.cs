@@ -43,8 +43,6 @@ public class CarsTests : World
 	public void PlayerCar_JumpsTwiceBrakesAndReportsFirstMove() {
 		GameManagerSoccer gm = Manager();
 		vehicleController vc = Car<AdditionalControls>("Player");
-		MobileBrakeButton brake = Make<MobileBrakeButton>("Brake");
-		brake.AssignCarController(vc.GetComponent<AdditionalControls>());
 		EngineHost.Step();
 		vc.inputY = 0.5f;
 		Press(KeyCode.F);
@@ -58,10 +56,6 @@ public class CarsTests : World
 		Assert.True(vc.brakesON);
 		EngineHost.KeyUp(KeyCode.S);
 		EngineHost.Step();
-		Assert.False(vc.brakesON);
-		brake.OnPointerDown(null);
-		Assert.True(vc.brakesON);
-		brake.OnPointerUp(null);
 		Assert.False(vc.brakesON);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -78,7 +72,7 @@ public class CarsTests : World
 		Assert.Equal(4f, vc.rbody.velocity.y, 3);
 	}
 
-	// Taps before the player car is up are refused; afterwards they jump and switch to the ball camera.
+	// Taps before the player car is up are refused; afterwards they jump, switch to the ball camera and brake.
 	[Fact]
 	public void MobileButtons_JumpAndChangeCameraOnceCarIsUp() {
 		GameManagerSoccer gm = Manager();
@@ -87,10 +81,12 @@ public class CarsTests : World
 		Camera ballCam = Make<Camera>("BallCamera", vc.gameObject);
 		vc.gameObject.AddComponent<ChangeCameraTarget>();
 		Button jump = Make<Button>("Jump"), change = Make<Button>("ChangeCamera");
+		MobileBrakeButton brake = Make<MobileBrakeButton>("Brake");
 		EngineHost.Build(() => {
 			MobileInputButtonsManager mb = Make<MobileInputButtonsManager>("MobileInputSoccer");
 			mb.btnJump = jump;
 			mb.btnChangeCamera = change;
+			mb.btnBrake = brake;
 		});
 		EngineHost.Step(2);
 		jump.onClick.Invoke();
@@ -104,6 +100,10 @@ public class CarsTests : World
 		Assert.Equal(2f, vc.rbody.velocity.y, 3);
 		Assert.True(ballCam.enabled);
 		Assert.False(carCam.enabled);
+		brake.OnPointerDown(null);
+		Assert.True(vc.brakesON);
+		brake.OnPointerUp(null);
+		Assert.False(vc.brakesON);
 		Assert.Empty(EngineHost.Errors);
 	}
 
