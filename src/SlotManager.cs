@@ -129,7 +129,8 @@ public class SlotManager : MonoBehaviour {
             finished = false;             
             GetReward();
             boosterInfoId = "none";
-            slotWorking = "none";
+            if (IsWorking())
+                slotWorking = "none";
             StateSetter();
             NotificationsManager.CancelNotification(slotId);
             return;

@@ -340,12 +340,15 @@ public class MetaTests : World
 		EngineHost.Step();
 		Assert.Equal("OPEN", s1.buttonText.text);
 		Assert.Equal("START", s2.buttonText.text);
+		s2.button.onClick.Invoke();
 		s1.button.onClick.Invoke();
+		EngineHost.Step();
 		Assert.Equal("Empty Slot", s1.slotInfo.text);
 		Assert.False(s1.button.gameObject.activeSelf);
 		Assert.Equal("COINS", pack.cards[0].typeText.text);
 		Assert.Equal(10, GameManager.coins);
-		Assert.Empty(UM_NotificationController.Instance.scheduled);
+		Assert.Equal("3h 59m", s2.buttonText.text);
+		Assert.Equal(4 * 3600 + 1, UM_NotificationController.Instance.scheduled.Single().seconds);
 		Assert.Empty(EngineHost.Errors);
 	}
 }
