@@ -37,12 +37,46 @@ public class GameManager : MonoBehaviour
 
     public static SkinInfo currentIASkin;
 
-    public static int currentChampionship;
+    // The championship reached and the one in progress are saved, as the totals are.
+    public static int currentChampionship
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("CurrentChampionship", 0);
+        }
 
-    public static bool championshipInited;
+        set
+        {
+            PlayerPrefs.SetInt("CurrentChampionship", value);
+        }
+    }
+
+    public static bool championshipInited
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("ChampionshipInited", 0) == 1;
+        }
+
+        set
+        {
+            PlayerPrefs.SetInt("ChampionshipInited", value ? 1 : 0);
+        }
+    }
 
     // Wins in the championship in progress.
-    public static int championshipStep;
+    public static int championshipStep
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("ChampionshipStep", 0);
+        }
+
+        set
+        {
+            PlayerPrefs.SetInt("ChampionshipStep", value);
+        }
+    }
 
     public static int coins
     {
@@ -166,13 +200,18 @@ public class GameManager : MonoBehaviour
         if (RewardManager.instance != null)
             RewardManager.instance.CalculateReward(p1Goals - p2Goals);
 
-        // The goals count toward the goal pack only while it is available and not yet openable.
-        GoalRewardManager goalReward = GoalRewardManager.instance;
-        if (goalReward != null && goalReward.IsAvailable() && !goalReward.CanOpen())
-            goalReward.goals = System.Math.Min(goalReward.goals + p1Goals, goalReward.goalsRequired);
+        AddGoalsToPack(p1Goals);
 
         if (championshipInited)
             EndChampionshipMatch(p1Goals, p2Goals);
+    }
+
+    // The goals count toward the goal pack only while it is available and not yet openable.
+    private static void AddGoalsToPack(int goals)
+    {
+        GoalRewardManager goalReward = GoalRewardManager.instance;
+        if (goalReward != null && goalReward.IsAvailable() && !goalReward.CanOpen())
+            goalReward.goals = System.Math.Min(goalReward.goals + goals, goalReward.goalsRequired);
     }
 
     /// <summary>
@@ -218,5 +257,7 @@ public class GameManager : MonoBehaviour
 
         if (RewardManager.instance != null)
             RewardManager.instance.CalculateFreeKickReward();
+
+        AddGoalsToPack(p1Goals);
     }
 }

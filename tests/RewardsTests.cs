@@ -178,7 +178,8 @@ public class RewardsTests : World
 		Assert.Equal(50, GameManager.coins);
 		GameManager.EndAllStarGame(2, 1);
 
-		EngineHost.OpenScene("Menu");
+		Restart();
+		ChampionshipScenes(GameManager.coins);
 		Assert.Equal("1/2", cup.buttonText.text);
 		Assert.False(cup.buttonIcon.activeSelf);
 		Play();
@@ -195,7 +196,8 @@ public class RewardsTests : World
 		// The cup's coins and its booster, paid in coins as the match scene holds no slot.
 		Assert.Equal(300 + 50, GameManager.coins);
 		Assert.Equal(20, GameManager.fans);
-		EngineHost.OpenScene("Menu");
+		Restart();
+		ChampionshipScenes(GameManager.coins);
 		Assert.Equal("Pro", cup.championshipName.text);
 		Assert.Equal("250", cup.buttonText.text);
 		Assert.True(cup.cups[1].activeSelf);

@@ -322,6 +322,7 @@ public class SoccerTests : World
 		Assert.False(end.p2Result.enabled || end.p2Logo.enabled);
 		Assert.Equal("0", end.coinsText.text);
 		Assert.Equal(0, GameManager.coins);
+		Assert.Equal(1, GoalRewardManager.instance.goals);
 		Assert.Empty(EngineHost.Errors);
 		// B4: back on the options screen, a new contest starts from its first kick with no results.
 		EngineHost.OpenScene("Menu");
