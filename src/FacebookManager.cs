@@ -396,6 +396,7 @@ public class FacebookManager : MonoBehaviour
 
     public void DeleteGiftRequest(FB_AppRequest request)
     {
+        request.OnDeleteRequestFinishedAction += OnDeleteRequestFinished;
         request.Delete();
     }
     private void OnDeleteRequestFinished(FB_Result result)

@@ -249,8 +249,10 @@ public class ServicesTests : World
 		fb.LoadPendingGiftRequest();
 		Assert.Equal(new[] { ask }, asked);
 		Assert.Single(fb.requestsSendGift);
+		int deleted = 0;
+		FacebookManager.OnDeleteGiftRequest += () => deleted++;
 		fb.DeleteGiftRequest(ask);
-		fb.LoadPendingGiftRequest();
+		Assert.Equal(1, deleted);
 		Assert.Empty(fb.requestsAskForGift);
 	}
 

@@ -45,10 +45,13 @@ public class FB_AppRequest
     public FB_AppRequestState State = FB_AppRequestState.PENDING;
     public FB_RequestActionType ActionType;
 
+    public event Action<FB_Result> OnDeleteRequestFinishedAction;
+
     // Removes the request from the player's pending list.
     public void Delete()
     {
         Singleton<SPFacebook>.Instance.AppRequests.Remove(this);
+        if (OnDeleteRequestFinishedAction != null) OnDeleteRequestFinishedAction(new FB_Result(null));
     }
 }
 
