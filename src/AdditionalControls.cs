@@ -78,7 +78,10 @@ public class AdditionalControls : MonoBehaviour {
 		if (!startToMove) {
 			if (rgbd.velocity.sqrMagnitude > 1f) {
 				startToMove = true;
-				GameManagerSoccer.instance.startToMove = true;
+				if (GameManagerSoccer.instance != null)
+					GameManagerSoccer.instance.startToMove = true;
+				else if (GameManagerNBARL.instance != null)
+					GameManagerNBARL.instance.startToMove = true;
 			}
 		}
 

@@ -60,12 +60,12 @@ public class Ball : MonoBehaviour {
 		// player touch also stops the turn timer; player two kicks with the CarAI car.
 		if (col.transform.root.tag.CompareTo("Player") == 0 || col.transform.root.tag.CompareTo("Player2") == 0) {
 			goaler = "Player";
-			if (GameGlobalsSoccer.gameTypeNumber > 0)
+			if (GameGlobalsSoccer.gameTypeNumber > 0 && GameManagerSoccer.instance != null)
 				GameManagerSoccer.instance.StopTurnTime ();
 		}
 		else if (col.transform.root.tag.CompareTo("CarAI") == 0 || col.transform.root.tag.CompareTo("CarAI2") == 0) {
 			goaler = "CarAI";
-			if (GameGlobalsSoccer.gameTypeNumber > 0)
+			if (GameGlobalsSoccer.gameTypeNumber > 0 && GameManagerSoccer.instance != null)
 				GameManagerSoccer.instance.StopTurnTime ();
 		}
 

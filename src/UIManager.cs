@@ -107,7 +107,14 @@ public class UIManager : MonoBehaviour
     public void BeginTurn()
     {
         panelConfirmTurn.SetActive(false);
-        GameManagerSoccer.instance.BeginTurn();
+        if (GameManagerSoccer.instance != null)
+        {
+            GameManagerSoccer.instance.BeginTurn();
+        }
+        else if (GameManagerNBARL.instance != null)
+        {
+            GameManagerNBARL.instance.BeginTurn();
+        }
     }
 
 

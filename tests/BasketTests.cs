@@ -28,6 +28,7 @@ public class BasketTests : World
 		vc.physicsBody = model;
 		model.AddComponent<AudioSource>();
 		model.AddComponent<Collider>();
+		Make<Collider>("colLB", model);
 		controls = model.AddComponent<AdditionalControls>();
 		if (tag == "CarAI") {
 			model.AddComponent<CarAI>().dontMove = true;
@@ -102,6 +103,7 @@ public class BasketTests : World
 				ramps.ramps[i] = Make("Ramp" + i, ramps.gameObject);
 				ramps.ramps[i].AddComponent<RampsTriggersManager>().rampTriggers = new[] {
 					Make("Trigger0", ramps.ramps[i]), Make("Trigger1", ramps.ramps[i]), Make("Trigger2", ramps.ramps[i]) };
+				System.Array.ForEach(ramps.ramps[i].GetComponent<RampsTriggersManager>().rampTriggers, t => t.AddComponent<TriggerBall>());
 			}
 			GameManagerNBARL gm = Make<GameManagerNBARL>("GameManagerNBARL");
 			gm.playerCar = Car("Player", out gm.playerAdditControls);
@@ -140,14 +142,23 @@ public class BasketTests : World
 		GameObject.FindGameObjectWithTag(goal).SendMessage("OnTriggerEnter", by.GetComponent<Collider>());
 	}
 
+	// The car's wheel crosses the ramp's trigger, which releases the ball; the car touches the ball.
+	static void Release() {
+		GameObject wheel = GameObject.Find("colLB");
+		Object.FindObjectOfType<TriggerBall>().gameObject.SendMessage("OnTriggerEnter", wheel.GetComponent<Collider>());
+		BallSelector.instance.ActiveBall().SendMessage("OnCollisionEnter", new Collision(wheel));
+	}
+
 	// One contest turn from the confirm button: the car hits the release trigger, the ball drops through the
 	// hoop or not and lands; the turn's result shows, then the scene reloads or the contest ends.
 	static void Shot(bool score) {
 		EngineHost.Step(5);
 		GameManagerNBARL gm = GameManagerNBARL.instance;
-		gm.BeginTurn();
+		UIManager.instance.BeginTurn();
+		EngineHost.KeyDown(KeyCode.F);
 		EngineHost.Run(3);
-		gm.ReleaseBall();
+		Assert.True(gm.startToMove);
+		Release();
 		if (score) {
 			Hoop("GoalP2", BallSelector.instance.ActiveBall());
 		}
@@ -236,10 +247,10 @@ public class BasketTests : World
 		Scene(1);
 		EngineHost.Step(5);
 		GameManagerNBARL gm = GameManagerNBARL.instance;
-		gm.BeginTurn();
+		UIManager.instance.BeginTurn();
 		Assert.Equal("00:20", UIManager.instance.timeToEnd.text);
 		if (release) {
-			gm.ReleaseBall();
+			Release();
 			Hoop("GoalP2", gm.playerAdditControls.gameObject);
 			gm.BallTouchTheGround();
 		} else {
