@@ -67,14 +67,8 @@ public class RewardsTests : World
 		PackSetter cards = null;
 		EngineHost.RegisterScene("Menu", () => {
 			Make<AnalyticsManager>("Analytics");
-			cards = Make<PackSetter>("Canvas");
-			cards.gamePanel = Make("Game", cards.gameObject);
-			cards.packPanel = Make("Shop", cards.gameObject);
-			cards.garagePanel = Make("Garage", cards.gameObject);
-			cards.topPanel = Make("Top", cards.gameObject);
-			cards.openPackPanel = Make("OpenPack", cards.gameObject);
-			cards.cards = new List<CardSetter> { Make<CardSetter>("Card", cards.openPackPanel) };
-			cards.cards[0].button = cards.cards[0].gameObject.AddComponent<Button>();
+			cards = Pack();
+			cards.gamePanel.SetActive(true);
 			GameObject go = Make("GoalPack", cards.gamePanel);
 			go.AddComponent<ClockManager>().hours = 4;
 			GoalRewardManager goals = go.AddComponent<GoalRewardManager>();
