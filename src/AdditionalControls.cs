@@ -61,6 +61,16 @@ public class AdditionalControls : MonoBehaviour {
 		// Pitch is 1 plus the vehicle's forward input, so the engine plays at normal pitch when
 		// idle.
 		engineSound.pitch = 1f + myVC.inputY;
+
+		// Key-down and key-up hold for one frame only, so they are read every frame, not on physics steps.
+		if (CF2Input.GetKeyDown (KeyCode.F))
+			Jump ();
+
+		if (CF2Input.GetKeyDown (KeyCode.S))
+			BrakeDown ();
+
+		if (CF2Input.GetKeyUp (KeyCode.S))
+			BrakeUp ();
 	}
 	
 	void FixedUpdate () {
@@ -84,15 +94,6 @@ public class AdditionalControls : MonoBehaviour {
 					GameManagerNBARL.instance.startToMove = true;
 			}
 		}
-
-		if (CF2Input.GetKeyDown (KeyCode.F))
-			Jump ();
-
-		if (CF2Input.GetKeyDown (KeyCode.S))
-			BrakeDown ();
-
-		if (CF2Input.GetKeyUp (KeyCode.S))
-			BrakeUp ();
 	}
 
 	public void BrakeDown () {

@@ -128,7 +128,7 @@ public class CarAI : MonoBehaviour {
 
 			vecFwd = aiTrf.TransformDirection (Vector3.forward).normalized;
 
-			aiCarVector = aiTrf.TransformDirection (aiTrf.position);
+			aiCarVector = aiTrf.position;
 			aiCarVector = new Vector3 (aiCarVector.x, 0f, aiCarVector.z);
 
 			aiGoalVector = new Vector3 (aiGoal.transform.position.x, 0f, aiGoal.transform.position.z);

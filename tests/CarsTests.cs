@@ -57,6 +57,10 @@ public class CarsTests : World
 		EngineHost.KeyUp(KeyCode.S);
 		EngineHost.Step();
 		Assert.False(vc.brakesON);
+		// Physics at half the frame rate: a key seen on a frame with no physics step still counts.
+		Time.fixedDeltaTime = 0.04f;
+		Press(KeyCode.S);
+		Assert.True(vc.brakesON);
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -160,6 +164,17 @@ public class CarsTests : World
 		Assert.Equal(0.894f, vc.inputY, 3);
 		Assert.Equal(1.894f, vc.GetComponent<AudioSource>().pitch, 3);
 		Assert.True(GameManagerSoccer.instance.isCpuCarUp);
+		// Turned toward +x at (-100, 0, 100) with its goal 100 ahead, it plans on a still ball ahead; at 3 units it jumps.
+		vc.transform.position = new Vector3(-100f, 0f, 100f);
+		vc.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		GameManagerSoccer.instance.goalP2.transform.position = new Vector3(0f, 0f, 100f);
+		Transform ball = GameManagerSoccer.instance.ballGo.transform;
+		ball.position = new Vector3(-50f, 0f, 100f);
+		ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		EngineHost.Step(41);
+		ball.position = new Vector3(-97f, 0f, 100f);
+		EngineHost.Step();
+		Assert.Equal(2f, vc.rbody.velocity.y, 3);
 		Assert.Empty(EngineHost.Errors);
 	}
 
