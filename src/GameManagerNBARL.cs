@@ -229,9 +229,10 @@ public class GameManagerNBARL : MonoBehaviour
     }
 
     /// <summary>
-    /// In a match the AI skin is random but moved to the next skin if it equals player one's (4
-    /// wraps to 0; 5 is used when no skin is chosen). In two player mode one of five teams is
-    /// picked and its skin is taken at index team*2, so skins needs at least 9 entries.
+    /// In a match the AI skin is random but moved to the first skin of the next team if its team
+    /// equals player one's (4 wraps to 0; 5 is used when no skin is chosen). In two player mode one
+    /// of five teams is picked and its skin is taken at index team*2, so skins needs at least 9
+    /// entries.
     /// </summary>
     private void SelectedCarPlayer2() {
         int rndSkin = 0;
@@ -254,6 +255,7 @@ public class GameManagerNBARL : MonoBehaviour
 
             if(skinIndex == skinPlayer1) {
                 skinIndex = skinIndex == 4 ? 0 : skinIndex + 1;
+                rndSkin = GameManager.skins.FindIndex(skin => skin.index == skinIndex);
             }
         } else if(gameType == 2) {
             rndSkin = Random.Range(0, 5);

@@ -218,6 +218,14 @@ public class BasketTests : World
 		string team = GameGlobalsSoccer.teamSelectedNumberPlayer2.ToString();
 		Assert.True(UM_GameServiceManager.Instance.achievements.ContainsKey("ACHIEVEMENT_ID_TEAM_" + team));
 		Assert.Equal(1, PlayerPrefs.GetInt("Team" + team + "Beaten"));
+		// With player one on team 1, the AI's random team is never 1 and its logo's skin is the team it shows.
+		GameManager.skins[2].selected = true;
+		MethodInfo pick = typeof(GameManagerNBARL).GetMethod("SelectedCarPlayer2", BindingFlags.Instance | BindingFlags.NonPublic);
+		for (int i = 0; i < 40; i++) {
+			pick.Invoke(gm, null);
+			Assert.NotEqual(1, GameGlobalsSoccer.teamSelectedNumberPlayer2);
+			Assert.Equal(GameGlobalsSoccer.teamSelectedNumberPlayer2, GameManager.currentIASkin.index);
+		}
 		Assert.Empty(EngineHost.Errors);
 	}
 
