@@ -575,8 +575,10 @@ public class GameManagerSoccer : MonoBehaviour {
 	}
 	
 	private void EndTurn() {
-		// Stops the turn timer and the result watcher so that only one of them ends the turn.
+		// Stops the turn timer, the result watcher and a pending time-out so that only one of them
+		// ends the turn.
 		StopAllCoroutines ();
+		CancelInvoke ("EndTurn");
 		if (scored) {
 			ShowFX (1);
 			UIManager.instance.timeToEnd.color = Color.white;

@@ -339,8 +339,16 @@ public class SoccerTests : World
 		Assert.Equal("Player 2", ui.confirmMessageLabel.text);
 		Assert.StartsWith("Try #1", ui.distanceLabel.text);
 		Assert.Same(gm.cpuCar, GameObject.FindWithTag("CarAI").transform.GetChild(2).gameObject);
+		// Player two's ball still rolls toward the goal when the clock runs out: the turn ends once.
 		ui.BeginTurn();
-		EngineHost.Run(43.5f);
+		EngineHost.Run(40.5f);
+		Touch(gm.cpuCar);
+		Rigidbody ball = gm.ballGo.GetComponent<Rigidbody>();
+		ball.velocity = new Vector3(0f, 0f, -1f);
+		EngineHost.Run(1f);
+		Assert.Equal("Time Out!!!", ui.timeToEnd.text);
+		ball.velocity = Vector3.zero;
+		EngineHost.Run(2f);
 		Assert.Equal("FAILED!!!", ui.timeToEnd.text);
 		EngineHost.Run(5f);
 		Assert.Equal("Player 1", ui.confirmMessageLabel.text);

@@ -42,6 +42,7 @@ namespace UnityEngine
 			public float at;
 			public Object owner;
 			public Action action;
+			public string method;
 		}
 
 		/// <summary>Destroys every object and clears the loop, the scenes and (unless kept) the saves, as a
@@ -375,8 +376,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Schedule(float at, Object owner, Action action) {
-			timers.Add(new Timer { at = at, owner = owner, action = action });
+		internal static void Schedule(float at, Object owner, Action action, string method = null) {
+			timers.Add(new Timer { at = at, owner = owner, action = action, method = method });
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {

@@ -438,7 +438,11 @@ namespace UnityEngine
 		public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) {
-			EngineHost.Schedule(Time.time + time, this, () => EngineHost.Send(this, methodName));
+			EngineHost.Schedule(Time.time + time, this, () => EngineHost.Send(this, methodName), methodName);
+		}
+
+		public void CancelInvoke(string methodName) {
+			EngineHost.timers.RemoveAll(t => ReferenceEquals(t.owner, this) && t.method == methodName);
 		}
 
 		public static void print(object message) { Debug.Log(message); }
