@@ -16,9 +16,9 @@ public class lightScript : MonoBehaviour {
     void Update() {
         //Every frame, reduce the light's intensity
         if (Impact) {
-            // Dividing by deltaTime makes each frame's step grow with frame rate: at 60 fps, 60 *
-            // 49 * 0.0001 = 0.294, so 7 fades in about 24 frames.
-            gameObject.GetComponent<Light>().intensity -= (1/Time.deltaTime) * Sqr * 0.0001f;
+            // 49 * 0.36 = 17.64 per second, so 7 fades in 0.4 s (about 24 frames at 60 fps) at any
+            // frame rate, and not at all while the game is paused.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.36f;
             //When the light's intensity is fully faded...
             if (gameObject.GetComponent<Light>().intensity <= 0) {
                 //...remove the Light GameObject

@@ -16,8 +16,9 @@ public class lightScriptLong : MonoBehaviour {
 	void Update() {
 		//Every frame, reduce the light's intensity
 		if (Impact) {
-			// At 60 fps, 60 * 25 * 0.00005 = 0.075 per frame, so 5 fades in about 67 frames.
-			gameObject.GetComponent<Light>().intensity -= (1/Time.deltaTime) * Sqr * 0.00005f;
+			// 25 * 0.18 = 4.5 per second, so 5 fades in about 1.1 s (67 frames at 60 fps) at any frame
+			// rate, and not at all while the game is paused.
+			gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.18f;
 			//When the light's intensity is fully faded...
 			if (gameObject.GetComponent<Light>().intensity <= 0) {
 				//...remove the Light GameObject

@@ -45,8 +45,8 @@ public class EffectsTests : World
 	}
 
 	[Theory]
-	[InlineData(typeof(lightScript), 7f, 27)]
-	[InlineData(typeof(lightScriptLong), 5f, 78)]
+	[InlineData(typeof(lightScript), 7f, 19)]
+	[InlineData(typeof(lightScriptLong), 5f, 55)]
 	public void ImpactLightFadesOutAndGoes(Type script, float start, int frames) {
 		Light light = Make<Light>("Impact");
 		light.gameObject.AddComponent(script);
