@@ -653,6 +653,10 @@ public class GameManagerNBARL : MonoBehaviour
     /// </summary>
     void EndTurn ()
     {
+        // A release just after a time-out leaves both the result watcher and the pending time-out;
+        // whichever ends the turn first stops the other.
+        StopAllCoroutines ();
+        CancelInvoke ("EndTurn");
         BallSelector.instance.Reset();
 
         if (scored) {

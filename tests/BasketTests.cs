@@ -247,12 +247,12 @@ public class BasketTests : World
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	// A car through the hoop is refused; a turn never released times out after 20 seconds.
+	// A car through the hoop is refused; a turn times out after 20 seconds, and a release just after ends it once.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
 	public void Turn_CarInHoopOrTimeOutScoresNothing(bool release) {
-		Scene(1);
+		Scene(2);
 		EngineHost.Step(5);
 		GameManagerNBARL gm = GameManagerNBARL.instance;
 		UIManager.instance.BeginTurn();
@@ -264,10 +264,13 @@ public class BasketTests : World
 		} else {
 			EngineHost.Run(21.1f);
 			Assert.Equal("Time Out!!!", UIManager.instance.timeToEnd.text);
+			Release();
+			gm.BallTouchTheGround();
 		}
 		EngineHost.Run(2.1f);
 		Assert.Equal("Failed!!!", UIManager.instance.timeToEnd.text);
 		Assert.False(UIManager.instance.pointsPlayer1[0].isOn);
+		Assert.Equal(1, PlayerPrefs.GetInt("IsPlayerOneTurn"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
