@@ -62,7 +62,8 @@ public class AdditionalControls : MonoBehaviour {
 		// idle.
 		engineSound.pitch = 1f + myVC.inputY;
 
-		// Key-down and key-up hold for one frame only, so they are read every frame, not on physics steps.
+		// Key-down and key-up hold for one frame only, so they are read every frame, not on physics
+		// steps.
 		if (CF2Input.GetKeyDown (KeyCode.F))
 			Jump ();
 
