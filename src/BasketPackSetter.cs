@@ -51,12 +51,13 @@ public class BasketPackSetter : MonoBehaviour
     }
 
     /// <summary>
-    /// SetBasketPack here uses GoalRewardManager.instance directly. If the instance does not exist
-    /// yet on first enable, the coroutine started in Start redraws once it appears.
+    /// SetBasketPack here needs GoalRewardManager.instance. If the instance does not exist yet on
+    /// first enable, drawing is skipped and the coroutine started in Start draws once it appears.
     /// </summary>
     private void OnEnable()
     {
-        SetBasketPack();
+        if (GoalRewardManager.instance != null)
+            SetBasketPack();
 
         // Suscripción a abertura de booster por goles acumulados.
         clock.OnFinishWait += DelaySetSkin;

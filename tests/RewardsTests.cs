@@ -71,10 +71,10 @@ public class RewardsTests : World
 			cards.gamePanel.SetActive(true);
 			GameObject go = Make("GoalPack", cards.gamePanel);
 			go.AddComponent<ClockManager>().hours = 4;
+			pack = go.AddComponent<BasketPackSetter>(); // wakes before the reward manager
 			GoalRewardManager goals = go.AddComponent<GoalRewardManager>();
 			goals.goalsRequired = 5;
 			goals.booster = Booster();
-			pack = go.AddComponent<BasketPackSetter>();
 			pack.amountGoals = Make<Text>("Amount", go);
 			pack.barGoals = Make<Image>("Bar", go);
 			pack.time = Make<Text>("Time", go);
@@ -84,6 +84,7 @@ public class RewardsTests : World
 			pack.openState = Make("OpenState", go);
 		});
 		EngineHost.OpenScene("Menu");
+		EngineHost.Step();
 		Assert.Equal("0/5", pack.amountGoals.text);
 		GameManager.EndAllStarGame(3, 1);
 		EngineHost.OpenScene("Menu");
