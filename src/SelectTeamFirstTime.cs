@@ -26,7 +26,6 @@ public class SelectTeamFirstTime : MonoBehaviour {
 	
 	public void FirstTimeTeamSelected(int id) {
 		idSelected = id;
-		PlayerPrefs.SetInt ("FirstTeamSelected", idSelected);
 		PlayerPrefs.SetInt ("LastTeamSelected", idSelected);
 	}
 	
@@ -35,6 +34,7 @@ public class SelectTeamFirstTime : MonoBehaviour {
 			//No se ha seleccionado Team
 			return;
 		}
+		PlayerPrefs.SetInt ("FirstTeamSelected", idSelected);
 		// Skins are laid out five per car, so team id t of car i sits at index 5*i + t; for
 		// example car 2, team 3 gives 13.
 		caddySkins [idSelected].unlocked = true;

@@ -93,6 +93,9 @@ public class MenuTests : World
 	public void FirstTeamPickedUnlocksItForEveryCarAndIsNotAskedAgain() {
 		SelectTeamFirstTime s;
 		Assert.True(TeamPicker(out s).activeSelf);
+		s.FirstTimeTeamSelected(1);
+		Restart();
+		Assert.True(TeamPicker(out s).activeSelf);
 		s.FirstTimeTeamSelected(2);
 		s.AcceptSelectedTeam();
 		Assert.False(s.gameObject.activeSelf);
