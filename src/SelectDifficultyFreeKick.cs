@@ -12,12 +12,13 @@ public class SelectDifficultyFreeKick : MonoBehaviour {
 	private AsyncOperation aOp;
 	
 	private void OnEnable() {
-		// Game type 0 is a match: there is no wall option, so its toggle is hidden and stays off.
+		// Game type 0 is a match: there is no wall option, so its toggle is hidden; a free kick shows it.
 		if (GameGlobalsSoccer.gameTypeNumber == 0) {
 			gameTypeLabel.text = "Match Options";
 			withWallToggle.gameObject.SetActive (false);
 		} else {
 			gameTypeLabel.text = "Free Kick Options";
+			withWallToggle.gameObject.SetActive (true);
 		}
 	}
 		

@@ -372,6 +372,8 @@ public class SoccerTests : World
 	[InlineData(0, true, "Match Options", "Game")]
 	[InlineData(1, false, "Free Kick Options", "FreeKickContest")]
 	public void OptionsDialog_LoadsSceneWithChosenWallAndKeeper(int type, bool withKeeper, string title, string scene) {
+		dialog.gameObject.SetActive(true); // opened for a match first
+		dialog.gameObject.SetActive(false);
 		GameGlobalsSoccer.gameTypeNumber = type;
 		dialog.gameObject.SetActive(true);
 		Assert.Equal(title, dialog.gameTypeLabel.text);
