@@ -64,10 +64,10 @@ public class BoosterInfo : ScriptableObject
     public void OpenBooster()
     {
         // Se determina la cantidad de monedas a retornar.
-        int coins = Random.Range(minCoins, maxCoins);
+        int coins = Random.Range(minCoins, maxCoins + 1);
 
         // Se determina la cantidad de anillos dorados a retornar.
-        int rings = Random.Range(minRings, maxRings);
+        int rings = Random.Range(minRings, maxRings + 1);
 
         // Se genera un listado con los items a recibir del booster.
         List<ItemInfo> items = new List<ItemInfo>();
@@ -75,8 +75,8 @@ public class BoosterInfo : ScriptableObject
         // Each roll adds at most one item, so the list holds between 0 and rolls entries. With
         // cumulative rates carRate 50 and skinRate 80, a draw of 1-50 gives a car, 51-80 a skin
         // and 81-100 a trail. The integer Random.Range excludes its upper bound, so the draw runs
-        // 1 to 100 and maxCoins and maxRings above are never returned unless they equal the
-        // minimum. Any cars, skins or trails list that is empty makes the item lookup fail.
+        // 1 to 100, and the coins and rings above take max + 1 to include their maximum. Any
+        // cars, skins or trails list that is empty makes the item lookup fail.
         for (int i = 0; i < rolls; i++)
         {
             // Se selecciona un número aleatorio para determinar que ítem será otorgado.
