@@ -36,8 +36,7 @@ public class GameServicesManager : MonoBehaviour
     {
         DontDestroyOnLoad(gameObject);
 
-        // GSLogin defaults to 1, so auto-login happens on the first launch. Logout does not reset
-        // it.
+        // GSLogin defaults to 1, so auto-login happens on the first launch. Logout sets it to 0.
         if (PlayerPrefs.GetInt("GSLogin", 1) == 1)
 			Login ();
     }
@@ -68,6 +67,8 @@ public class GameServicesManager : MonoBehaviour
         {
             UM_GameServiceManager.Instance.Disconnect();
         }
+
+        PlayerPrefs.SetInt("GSLogin", 0);
     }
 
     #region Achievements

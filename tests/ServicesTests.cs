@@ -307,7 +307,7 @@ public class ServicesTests : World
 		Assert.Contains("Score submission failed: 1 / Player is not connected.", EngineHost.Logs);
 	}
 
-	// The sign-in panel, hidden and shown again, still hears the player sign out and keeps him out.
+	// The sign-in panel, hidden and shown again, still hears the player sign out and keeps him out, after a restart too.
 	[Fact]
 	public void GameServices_SignOutHeardAfterThePanelShowsAgain() {
 		GameObject panel = null;
@@ -322,6 +322,10 @@ public class ServicesTests : World
 		GameServicesManager.instance.Logout();
 		panel.SetActive(false);
 		panel.SetActive(true);
+		Assert.Equal(UM_ConnectionState.DISCONNECTED, Singleton<UM_GameServiceManager>.Instance.ConnectionSate);
+		Restart();
+		EngineHost.Build(() => Make<GameServicesManager>("GameServices"));
+		EngineHost.Step();
 		Assert.Equal(UM_ConnectionState.DISCONNECTED, Singleton<UM_GameServiceManager>.Instance.ConnectionSate);
 	}
 
