@@ -61,7 +61,7 @@ public class RateMeManager : MonoBehaviour {
 
     public void OnChangeBaseEventData(BaseEventData data)
     {
-        OnChangeToggle(data.selectedObject.GetComponent<Toggle>());
+        OnChangeToggle(((PointerEventData)data).pointerEnter.GetComponentInParent<Toggle>());
     }
 
     /// <summary>

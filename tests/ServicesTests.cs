@@ -405,7 +405,7 @@ public class ServicesTests : World
 		EngineHost.Run(1f);
 		Assert.True(rate.rateMePanel.activeSelf);
 		Toggle star = rate.starsToggles[stars - 1];
-		star.GetComponent<EventTrigger>().OnPointerEnter(new PointerEventData(null) { selectedObject = star.gameObject });
+		star.GetComponent<EventTrigger>().OnPointerEnter(new PointerEventData(null) { pointerEnter = Make("Background", star.gameObject) });
 		star.isOn = true;
 		rate.rateButton.onClick.Invoke();
 		Assert.False(rate.rateMePanel.activeSelf);

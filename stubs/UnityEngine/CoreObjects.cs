@@ -224,6 +224,16 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		public T GetComponentInParent<T>() {
+			for (Transform t = transform; t != null; t = t.parent) {
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null) {
+					return c;
+				}
+			}
+			return default(T);
+		}
+
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public T GetComponentInChildren<T>(bool includeInactive) {

@@ -30,13 +30,14 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        // The object under the pointer that received the enter event (it may be a child graphic).
+        public GameObject pointerEnter { get; set; }
     }
 
     public interface IEventSystemHandler { }
