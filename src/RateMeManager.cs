@@ -113,7 +113,7 @@ public class RateMeManager : MonoBehaviour {
     public void ButtonRate()
     {
         string urlActions = string.Empty;
-        urlActions = googlePlayUrl;
+        urlActions = Application.platform == RuntimePlatform.IPhonePlayer ? iOsUrl : googlePlayUrl;
 
         rateMePanel.SetActive(false);
 

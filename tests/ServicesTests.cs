@@ -377,6 +377,7 @@ public class ServicesTests : World
 			Make<AnalyticsManager>("Analytics");
 			rate = Make<RateMeManager>("RateMe");
 			rate.googlePlayUrl = "market://details?id=carfootball";
+			rate.iOsUrl = "itms-apps://carfootball";
 			rate.rateMePanel = Make("Panel", rate.gameObject);
 			rate.rateMePanel.SetActive(false);
 			rate.rateButton = Make<Button>("Rate", rate.rateMePanel);
@@ -395,9 +396,11 @@ public class ServicesTests : World
 	}
 
 	[Theory]
-	[InlineData(4, "market://details?id=carfootball")]
-	[InlineData(2, null)]
-	public void RateMe_ShownAfterItsWaitAndRatedWithStars(int stars, string url) {
+	[InlineData(4, RuntimePlatform.Android, "market://details?id=carfootball")]
+	[InlineData(4, RuntimePlatform.IPhonePlayer, "itms-apps://carfootball")]
+	[InlineData(2, RuntimePlatform.Android, null)]
+	public void RateMe_ShownAfterItsWaitAndRatedWithStars(int stars, RuntimePlatform platform, string url) {
+		EngineHost.Platform = platform;
 		RateMeManager rate = RateMe(out GameObject endPanel);
 		Assert.False(rate.rateMePanel.activeSelf);
 		endPanel.SetActive(false);

@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static int ScreenWidth = 1280, ScreenHeight = 720;
 		public static string PersistentDataPath;
 		public static string LastOpenedUrl;
+		public static RuntimePlatform Platform;
 		public static readonly List<string> Logs = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
 
@@ -70,6 +71,7 @@ namespace UnityEngine
 			fixedAccumulator = 0f;
 			Time.Reset();
 			LastOpenedUrl = null;
+			Platform = RuntimePlatform.Android;
 			ScreenWidth = 1280;
 			ScreenHeight = 720;
 			if (!keepSaves || PersistentDataPath == null) {

@@ -30,8 +30,11 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
+		public static RuntimePlatform platform { get { return EngineHost.Platform; } }
 		public static void OpenURL(string url) { EngineHost.LastOpenedUrl = url; }
 	}
+
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Screen
 	{
