@@ -258,7 +258,12 @@ public class ServicesTests : World
 
 	[Fact]
 	public void Share_ScreenshotsGoToInstagramSystemAndWhatsApp() {
-		InstagramManager instagram = Make<InstagramManager>("Instagram");
+		EngineHost.RegisterScene("Menu", () => Make<InstagramManager>("Instagram"));
+		EngineHost.OpenScene("Menu");
+		EngineHost.Step();
+		EngineHost.OpenScene("Menu"); // the kept manager's copy in the reloaded menu goes
+		EngineHost.Step();
+		InstagramManager instagram = InstagramManager.instance;
 		ShareMediaManager share = Make<ShareMediaManager>("Share");
 		int posts = 0;
 		InstagramManager.OnPost += () => posts++;
