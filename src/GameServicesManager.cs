@@ -3,8 +3,8 @@ using UnityEngine;
 using SA.Common.Pattern;
 
 /// <summary>
-/// Persistent wrapper for sign-in, achievements and leaderboards. The last instance to run Awake
-/// becomes instance.
+/// Persistent wrapper for sign-in, achievements and leaderboards. The first instance is kept; a
+/// copy in a reloaded scene destroys itself.
 /// </summary>
 public class GameServicesManager : MonoBehaviour
 {
@@ -29,6 +29,12 @@ public class GameServicesManager : MonoBehaviour
 
     void Awake()
     {
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
         instance = this;
     }
 
