@@ -96,7 +96,7 @@ public class AdsKrakenManager : MonoBehaviour
         WWW www = new WWW(textureUrl);
         yield return www;
         // If the download fails, the texture assigned in the inspector stays in place.
-        if (www.texture != null)
+        if (string.IsNullOrEmpty(www.error))
         {
             interstitial = www.texture;
         }

@@ -97,6 +97,11 @@ public class ServicesTests : World
 		Assert.Equal("https://house.example/", EngineHost.LastOpenedUrl);
 		Assert.Equal(1, EngineHost.Logs.FindAll(l => l == "Click Ad").Count);
 		Assert.Empty(EngineHost.Errors);
+		Texture shown = kraken.interstitial;
+		AdmanReader.instance.androidAdsKrakenTexture = FileUrl("missing.png");
+		kraken.PreLoadAd();
+		EngineHost.Step();
+		Assert.Same(shown, kraken.interstitial);
 	}
 
 	[Fact]

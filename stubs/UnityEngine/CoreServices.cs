@@ -106,7 +106,8 @@ namespace UnityEngine
 
 		public override bool keepWaiting { get { return false; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-		public Texture2D texture { get { return error == null && data.Length > 0 ? Resources.Texture2DFrom(data) : null; } }
+		// As the engine does, data that is no image (a failed download too) gives a small 8x8 placeholder.
+		public Texture2D texture { get { return Resources.Texture2DFrom(data); } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
