@@ -55,9 +55,8 @@ public class GoSheets : MonoBehaviour
             //Return the value based on column and row
             if (rows.Count > 0)
             {
-                // Row and column are 1-based. The column bound is checked against the first row
-                // only, and values of zero or below are not rejected.
-                if (rows.Count >= row && rows[0].Length >= column)
+                // Row and column are 1-based; a cell outside the row asked for gives an empty string.
+                if (row > 0 && column > 0 && rows.Count >= row && rows[row - 1].Length >= column)
                 {
                     // Example: with the text "a\tb\nc\td", row 2 and column 1 return "c".
                     method(url, column, row, rows[row - 1][column - 1]);
