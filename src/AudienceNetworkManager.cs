@@ -70,7 +70,8 @@ public class AudienceNetworkManager : MonoBehaviour {
     public void LoadInterstitial()
     {
         Debug.Log("Loading interstitial ad...");
-        // Every load creates a new InterstitialAd and does not dispose the previous one.
+        // Every load disposes the previous InterstitialAd and creates a new one.
+        DestroyInterstitial();
         interstitialAd = new InterstitialAd(AudienceNetworkIds.GetId(AudienceNetworkIds.adType.insterstitial, optimization));
         interstitialAd.Register(gameObject);
 
