@@ -78,10 +78,12 @@ public class AdditionalControls : MonoBehaviour {
 
 		// The car counts as grounded only when all four tires touch; on two wheels it counts as
 		// airborne.
+		bool wasGrounded = isGrounded;
 		isGrounded = myVC.tiresOnGround == 4 ? true : false;
 		
-		// Landing clears the jump count, so air jumps become available again.
-		currentJump = isGrounded ? 0 : currentJump;
+		// Landing clears the jump count, so air jumps become available again. Tires still touching
+		// right after a jump are no landing.
+		currentJump = isGrounded && !wasGrounded ? 0 : currentJump;
 
 
 		// Reports the first movement once. A speed above 1 unit per second means sqrMagnitude is
