@@ -535,9 +535,9 @@ public class GameManagerSoccer : MonoBehaviour {
 			}
 			
 			UIManager.instance.timeToEnd.text =  string.Format("{0:00}:{1:00}", min, sec);
-			// Dividing by timeScale keeps each tick near one real second when the game is slowed
-			// down.
-			yield return new WaitForSeconds (1.0f/Time.timeScale);
+			// WaitForSeconds counts game time, so the clock slows with the game and stops while it
+			// is paused.
+			yield return new WaitForSeconds (1.0f);
 			currentTime ++;
 		}
 		TimeOutTurn ();
