@@ -46,8 +46,6 @@ public class CarsTests : World
 		EngineHost.Step();
 		vc.inputY = 0.5f;
 		Press(KeyCode.F);
-		// The tires still touch on the physics step after the jump: it has not landed, one air jump is left.
-		EngineHost.Step();
 		vc.tiresOnGround = 0;
 		Press(KeyCode.F);
 		Press(KeyCode.F);

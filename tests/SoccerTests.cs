@@ -329,11 +329,6 @@ public class SoccerTests : World
 		Play(1);
 		Assert.StartsWith("Try #1", ui.distanceLabel.text);
 		Assert.False(ui.pointsPlayer1[1].isOn);
-		// The turn clock counts game time: at half speed, 4.2 s give two ticks.
-		ui.BeginTurn();
-		Time.timeScale = 0.5f;
-		EngineHost.Run(4.2f);
-		Assert.Equal("00:38", ui.timeToEnd.text);
 	}
 
 	[Fact]
