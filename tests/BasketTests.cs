@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Basketball-style mode, GameManagerNBARL: match and triple contest (jobs 6 to 8).</summary>
+/// <summary>Basketball-style mode, GameManagerNBARL: match and triple contest.</summary>
 public class BasketTests : World
 {
 	static GameObject Tagged(string tag, GameObject parent = null) {
@@ -229,7 +229,7 @@ public class BasketTests : World
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	// B5: each shot is kept across the reloads, the end sums them, and the next contest starts fresh.
+	// Each shot is kept across the reloads, the end sums them, and the next contest starts fresh.
 	[Fact]
 	public void TripleContest_KeepsThreeShotsAcrossReloadsSumsThemAndNextStartsFresh() {
 		Scene(1);
@@ -274,7 +274,7 @@ public class BasketTests : World
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	// B10: each new ramp draws its trigger at random; player two then shoots from the same ramp and trigger.
+	// Each new ramp draws its trigger at random; player two then shoots from the same ramp and trigger.
 	[Fact]
 	public void Ramps_TriggerDrawnAtRandomAndKeptForPlayerTwo() {
 		Scene(2);

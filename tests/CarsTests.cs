@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Cars, ball, cameras and controls (jobs 9 to 14).</summary>
+/// <summary>Cars, ball, cameras and controls.</summary>
 public class CarsTests : World
 {
 	// The match manager the car scripts read; it stays asleep (its own flow is tested with the matches).

@@ -48,7 +48,7 @@ public class MenuTests : World
 		Assert.Equal("30", o.aiValueLabel.text);
 	}
 
-	// B4: the managers read the mode and mass from GameGlobalsSoccer; a new contest starts from its first kick.
+	// The managers read the mode and mass from GameGlobalsSoccer; a new contest starts from its first kick.
 	[Theory]
 	[InlineData(0, "Game", 2)]
 	[InlineData(1, "FreeKickContest", -1)]

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 32-44: ads, analytics, Facebook, sharing, game services, purchases, notifications, rate-me, link
+/// Ads, analytics, Facebook, sharing, game services, purchases, notifications, rate-me, link
 /// buttons and sheets, on the SDK stand-ins.
 /// </summary>
 public class ServicesTests : World

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Soccer match, free-kick contests and options (jobs 1 to 5).</summary>
+/// <summary>Soccer match, free-kick contests and options.</summary>
 public class SoccerTests : World
 {
 	// Three cars of five teams each, as SelectTeamFirstTime lays them out; car 0 and team 0 chosen.
@@ -324,7 +324,7 @@ public class SoccerTests : World
 		Assert.Equal(0, GameManager.coins);
 		Assert.Equal(1, GoalRewardManager.instance.goals);
 		Assert.Empty(EngineHost.Errors);
-		// B4: back on the options screen, a new contest starts from its first kick with no results.
+		// Back on the options screen, a new contest starts from its first kick with no results.
 		EngineHost.OpenScene("Menu");
 		Play(1);
 		Assert.StartsWith("Try #1", ui.distanceLabel.text);
