@@ -32,7 +32,7 @@ public class BuffObject : MonoBehaviour {
 	{
 		// Each car or skin change spawns a fresh copy of the effect, destroyed after one particle
 		// cycle.
-		GameObject tempFx = (GameObject)Instantiate (fxObject);
+		GameObject tempFx = Instantiate (fxObject);
 		tempFx.transform.SetParent(transform);
 		tempFx.transform.localPosition = Vector3.zero; 
 		tempFx.SetActive(true);

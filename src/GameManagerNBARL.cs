@@ -475,7 +475,7 @@ public class GameManagerNBARL : MonoBehaviour
         Vector3 explosionPoint = fxPlayer == 1 ? goalP1ExplosionPoint.position : goalP2ExplosionPoint.position;
 
         // Every vehicle in the scene gets pushed away from the scoring side's explosion point.
-        vcList = FindObjectsOfType(typeof(vehicleController)) as vehicleController[];
+        vcList = FindObjectsOfType<vehicleController> ();
         foreach (vehicleController vc in vcList) {
             vc.autoCorrectRot = false;
             vc.rbody.AddExplosionForce(600000, explosionPoint, 300);
@@ -520,7 +520,7 @@ public class GameManagerNBARL : MonoBehaviour
 
         winnerCarObject.ShowWinnerCar ();
 
-        cams = FindObjectsOfType (typeof(Camera)) as Camera[];
+        cams = FindObjectsOfType<Camera> ();
 
         foreach (Camera c in cams) {
             c.gameObject.SetActive (false);
@@ -734,7 +734,7 @@ public class GameManagerNBARL : MonoBehaviour
 
         winnerCarObject.ShowWinnerCar ();
 
-        cams = FindObjectsOfType (typeof(Camera)) as Camera[];
+        cams = FindObjectsOfType<Camera> ();
 
         foreach (Camera c in cams) {
             c.gameObject.SetActive (false);

@@ -48,7 +48,7 @@ public class RateMeManager : MonoBehaviour {
             var eventButton = starsToggles[i].gameObject.AddComponent<EventTrigger>();
             var entry = new EventTrigger.Entry();
             entry.eventID = EventTriggerType.PointerEnter;
-            entry.callback.AddListener((data) => { OnChangeBaseEventData((BaseEventData)data); });
+            entry.callback.AddListener((data) => { OnChangeBaseEventData(data); });
             eventButton.triggers.Add(entry);
         }
 

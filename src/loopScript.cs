@@ -26,7 +26,7 @@ public class loopScript : MonoBehaviour {
     IEnumerator EffectLoop()
     {
         // Spawned unparented at this object's pose, so it does not follow later movement.
-        GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation) as GameObject;
+        GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation);
         yield return new WaitForSeconds(loopTimeLimit);
         Destroy(effectPlayer);
         PlayEffect();
