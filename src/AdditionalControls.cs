@@ -79,7 +79,7 @@ public class AdditionalControls : MonoBehaviour {
 		// The car counts as grounded only when all four tires touch; on two wheels it counts as
 		// airborne.
 		bool wasGrounded = isGrounded;
-		isGrounded = myVC.tiresOnGround == 4 ? true : false;
+		isGrounded = myVC.tiresOnGround == 4;
 		
 		// Landing clears the jump count, so air jumps become available again. Tires still touching
 		// right after a jump are no landing.

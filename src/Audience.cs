@@ -43,7 +43,7 @@ public class Audience : MonoBehaviour
                 {
                     // Each idle loop sound has about a 10% chance (values 901–999 of 0–999) to
                     // start on each 3-second check.
-                    bool mustPlay = Random.Range(0, 1000) > 900 ? true : false;
+                    bool mustPlay = Random.Range(0, 1000) > 900;
                     if (mustPlay)
                     {
                         audienceLoopSounds[i].Play();

@@ -16,7 +16,7 @@ public class BallCamera : MonoBehaviour {
 
 	void Awake () {
 		// carCam is the object with a cam component found under this camera's parent.
-		carCam = transform.parent.gameObject.transform.GetComponentInChildren<cam> ().gameObject;
+		carCam = transform.parent.GetComponentInChildren<cam> ().gameObject;
 		myCam = GetComponent<Camera> ();
     }
 

@@ -151,7 +151,7 @@ public class CarAI : MonoBehaviour {
 			newDir = (destPoint - aiTrf.position).normalized;
 
 			// This converts degrees to radians for Sin and Cos.
-			angleBall = 0.0174532924f * Vector3.Angle(newDir, vecFwd);
+			angleBall = Mathf.Deg2Rad * Vector3.Angle(newDir, vecFwd);
 
 			crossProductBall = Vector3.Cross (newDir, vecFwd).y;
 			dotProductBall = Vector3.Dot (vecFwd, newDir);
@@ -193,7 +193,7 @@ public class CarAI : MonoBehaviour {
 	}
 	
 	public void Jump () {
-		isGrounded = aiVC.tiresOnGround == 4 ? true : false;
+		isGrounded = aiVC.tiresOnGround == 4;
 		
 		currentJump = isGrounded ? 0 : currentJump;
 		

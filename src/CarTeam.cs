@@ -13,7 +13,7 @@ public class CarTeam : MonoBehaviour {
 
 	void Awake () {
 		// The lights are moved under whichever skin is active so they follow it.
-		lights = transform.FindChild ("Lights").gameObject.transform;
+		lights = transform.FindChild ("Lights");
 	}
 
 	void OnEnable () {

@@ -19,7 +19,7 @@ public class RampsManager : MonoBehaviour {
 		currentRamp = GameGlobalsSoccer.currentFreeKickPoint >= ramps.Length - 1 ? 0 : GameGlobalsSoccer.currentFreeKickPoint + 1;
 
 		for (int i = 0; i < ramps.Length; i++) {
-			ramps [i].gameObject.SetActive (i == currentRamp);
+			ramps [i].SetActive (i == currentRamp);
 		}
 
 		// Only the chosen ramp stays active, and its trigger is picked again.
@@ -35,7 +35,7 @@ public class RampsManager : MonoBehaviour {
 		currentRamp = GameGlobalsSoccer.currentFreeKickPoint;
 
 		for (int i = 0; i < ramps.Length; i++) {
-			ramps [i].gameObject.SetActive (i == currentRamp);
+			ramps [i].SetActive (i == currentRamp);
 		}
 
 		ramps [currentRamp].GetComponent<RampsTriggersManager>().ActivateCurrentTrigger();
@@ -44,7 +44,7 @@ public class RampsManager : MonoBehaviour {
 
 	public void DisableAll () {
 		for (int i = 0; i < ramps.Length; i++) {
-			ramps [i].gameObject.SetActive (false);
+			ramps [i].SetActive (false);
 		}
 	}
 }

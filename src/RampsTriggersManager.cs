@@ -28,7 +28,7 @@ public class RampsTriggersManager : MonoBehaviour {
 	/// </summary>
 	void ActivateSelected () {
 		for (int i = 0; i < rampTriggers.Length; i++) {
-			rampTriggers [i].gameObject.SetActive (i == triggerSelected);
+			rampTriggers [i].SetActive (i == triggerSelected);
 		}
 	}
 }
