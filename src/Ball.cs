@@ -43,9 +43,8 @@ public class Ball : MonoBehaviour {
 		// Lerp spreads the resize over several steps instead of snapping.
 		ballCircle.localScale = Vector3.Lerp (ballCircle.localScale, newScale, 10f * Time.deltaTime);
 
-        float newColorCoord = 0f;
         // The colour goes from red at z >= 100 to blue at z <= -100. At z = 0 it is halfway.
-        newColorCoord = Mathf.Clamp((100f - transform.position.z) / 200f, 0f, 1f);
+        float newColorCoord = Mathf.Clamp((100f - transform.position.z) / 200f, 0f, 1f);
         Color newColor = Color.Lerp(Color.red, Color.blue, newColorCoord);
         GetComponent<MeshRenderer>().material.SetColor("_EmissiveColor", newColor);
     }

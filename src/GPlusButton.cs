@@ -92,7 +92,6 @@ public class GPlusButton : MonoBehaviour
     {
         Vector2 size = Vector2.Scale(rt.rect.size, rt.lossyScale);
         Vector2 pivotPos = new Vector2(rt.position.x, Screen.height - rt.position.y);
-        Rect rect = new Rect(pivotPos, size);
-        return rect;
+        return new Rect(pivotPos, size);
     }
 }

@@ -25,12 +25,11 @@ public class GoSheets : MonoBehaviour
 
     public IEnumerator GetSheet(string url, int column, int row, Action<string, int, int, string> method)
     {
-        string urlString = url;
         // A repeated URL reuses the cached text with no request. Call ClearCache to force a fresh
         // fetch.
         if (cachedURL != url)
         {
-            WWW www = new WWW(urlString);
+            WWW www = new WWW(url);
             yield return www;
             cachedURL = url;
             cachedSheet = www.text;
@@ -38,10 +37,8 @@ public class GoSheets : MonoBehaviour
 
         if (cachedSheet != string.Empty)
         {
-            string text = cachedSheet;
-
             //Split by line first
-            string[] tempRows = text.Split("\n"[0]);
+            string[] tempRows = cachedSheet.Split("\n"[0]);
 
             //The new rows we'll be creeating
             List<string[]> rows = new List<string[]>();

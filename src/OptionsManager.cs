@@ -28,23 +28,14 @@ public class OptionsManager : MonoBehaviour
     }
     void OnEnable()
     {
-        int selectedCarIndex = 0;
-        int selectedTeamIndex = 0;
-        int selectedBallIndex = 0;
-        int selectedGameIndex = 0;
-        int selectedMassValue = 0;
-
-        int selectedAiAccValue = 0;
-
-
-        selectedCarIndex = PlayerPrefs.GetInt("CarModelSelected", 0);
-        selectedTeamIndex = PlayerPrefs.GetInt("TeamSelected", 0);
-        selectedBallIndex = PlayerPrefs.GetInt("BallSelected", 0);
-        selectedGameIndex = PlayerPrefs.GetInt("GameTypeSelected", 0);
-        selectedMassValue = PlayerPrefs.GetInt("MassValueSelected", 25);
+        int selectedCarIndex = PlayerPrefs.GetInt("CarModelSelected", 0);
+        int selectedTeamIndex = PlayerPrefs.GetInt("TeamSelected", 0);
+        int selectedBallIndex = PlayerPrefs.GetInt("BallSelected", 0);
+        int selectedGameIndex = PlayerPrefs.GetInt("GameTypeSelected", 0);
+        int selectedMassValue = PlayerPrefs.GetInt("MassValueSelected", 25);
         // The slider runs inverted against the stored value: a stored 5 shows as 40, and saving
         // applies the same 45 minus value.
-        selectedAiAccValue = 45 - PlayerPrefs.GetInt("AiAccuracy", 5);
+        int selectedAiAccValue = 45 - PlayerPrefs.GetInt("AiAccuracy", 5);
 
         car.value = selectedCarIndex;
         team.value = selectedTeamIndex;
