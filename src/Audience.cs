@@ -60,29 +60,28 @@ public class Audience : MonoBehaviour
     /// </summary>
     void OnGoalEventHandled(string canasta)
     {
-        string goalKeeperName = string.Empty;
-        goalKeeperName = BallSelector.instance.Goaler();
+        string goaler = BallSelector.instance.Goaler();
         // In a normal match a GoalP1 goal always draws boos and GoalP2 always claps, whoever the
         // goaler is; other pairs play nothing.
         if (GameManagerSoccer.instance.gameType == 0)
         {
 
-            if (canasta.CompareTo("GoalP1") == 0 && goalKeeperName.CompareTo("CarAI") == 0)
+            if (canasta.CompareTo("GoalP1") == 0 && goaler.CompareTo("CarAI") == 0)
             {
                 foreach (AudioSource t in audienceBoosSounds)
                     t.Play();
             }
-            else if (canasta.CompareTo("GoalP2") == 0 && goalKeeperName.CompareTo("Player") == 0)
+            else if (canasta.CompareTo("GoalP2") == 0 && goaler.CompareTo("Player") == 0)
             {
                 foreach (AudioSource t in audienceClapsSounds)
                     t.Play();
             }
-            else if (canasta.CompareTo("GoalP1") == 0 && goalKeeperName.CompareTo("Player") == 0)
+            else if (canasta.CompareTo("GoalP1") == 0 && goaler.CompareTo("Player") == 0)
             {
                 foreach (AudioSource t in audienceBoosSounds)
                     t.Play();
             }
-            else if (canasta.CompareTo("GoalP2") == 0 && goalKeeperName.CompareTo("CarAI") == 0)
+            else if (canasta.CompareTo("GoalP2") == 0 && goaler.CompareTo("CarAI") == 0)
             {
                 foreach (AudioSource t in audienceClapsSounds)
                     t.Play();

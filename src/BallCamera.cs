@@ -21,10 +21,10 @@ public class BallCamera : MonoBehaviour {
     }
 
 	void OnEnable () {
-		StartCoroutine (WaitForGameManagerNBARL ());
+		StartCoroutine (WaitForGameManagerSoccer ());
 	}
 
-	IEnumerator WaitForGameManagerNBARL () {
+	IEnumerator WaitForGameManagerSoccer () {
 		// This assumes GameManagerSoccer.instance already exists and waits only for the ball.
 		while (GameManagerSoccer.instance.ballGo == null) {
 			yield return new WaitForEndOfFrame ();

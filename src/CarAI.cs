@@ -46,7 +46,7 @@ public class CarAI : MonoBehaviour {
 	public bool isAlly;
 
 	private int frameCount;
-	private int currentFrameCount;
+	private int lookAheadSteps;
 
 	private float inpX, inpY;
 
@@ -141,12 +141,12 @@ public class CarAI : MonoBehaviour {
 
             // Look-ahead is 60 steps when the car faces away from its goal and 10 otherwise. At a
             // step of 0.02 s that is 1.2 s or 0.2 s of ball travel.
-            currentFrameCount = dotProductGoal < 0f ? 60 : 10;
+            lookAheadSteps = dotProductGoal < 0f ? 60 : 10;
 
 			// The ball's ground position is predicted by straight-line extrapolation of its
 			// current velocity.
-			x = ballTrf.position.x + ballRgb.velocity.x * currentFrameCount * Time.fixedDeltaTime;
-			z = ballTrf.position.z + ballRgb.velocity.z * currentFrameCount * Time.fixedDeltaTime;
+			x = ballTrf.position.x + ballRgb.velocity.x * lookAheadSteps * Time.fixedDeltaTime;
+			z = ballTrf.position.z + ballRgb.velocity.z * lookAheadSteps * Time.fixedDeltaTime;
 			destPoint = new Vector3(x, 0f, z);
 			newDir = (destPoint - aiTrf.position).normalized;
 

@@ -211,9 +211,9 @@ public class GameManagerNBARL : MonoBehaviour
     {
         int matchsWon = PlayerPrefs.GetInt("MatchsWon", 0);
 
-        bool isTime = matchsWon % 10 == 0;
+        bool changeAccuracy = matchsWon % 10 == 0;
 
-        if(isTime)
+        if(changeAccuracy)
         {
             int level = matchsWon / 10;
 
@@ -542,29 +542,29 @@ public class GameManagerNBARL : MonoBehaviour
         Invoke("ShowAd", 2);
 
         if(p1Points > p2Points) {
-            string achieviment = string.Empty;
+            string achievement = string.Empty;
 
             // The per team flag keeps each team's achievement from being reported more than once.
             if(PlayerPrefs.GetInt("Team" + GameGlobalsSoccer.teamSelectedNumberPlayer2.ToString() + "Beaten", 0) == 0) {
                 switch(GameGlobalsSoccer.teamSelectedNumberPlayer2) {
                     case 0:
-                        achieviment = "ACHIEVEMENT_ID_TEAM_0";
+                        achievement = "ACHIEVEMENT_ID_TEAM_0";
                         break;
                     case 1:
-                        achieviment = "ACHIEVEMENT_ID_TEAM_1";
+                        achievement = "ACHIEVEMENT_ID_TEAM_1";
                         break;
                     case 2:
-                        achieviment = "ACHIEVEMENT_ID_TEAM_2";
+                        achievement = "ACHIEVEMENT_ID_TEAM_2";
                         break;
                     case 3:
-                        achieviment = "ACHIEVEMENT_ID_TEAM_3";
+                        achievement = "ACHIEVEMENT_ID_TEAM_3";
                         break;
                     case 4:
-                        achieviment = "ACHIEVEMENT_ID_TEAM_4";
+                        achievement = "ACHIEVEMENT_ID_TEAM_4";
                         break;
                 }
 
-                GameServicesManager.instance.ReportAchievement(achieviment);
+                GameServicesManager.instance.ReportAchievement(achievement);
                 PlayerPrefs.SetInt("Team" + GameGlobalsSoccer.teamSelectedNumberPlayer2.ToString() + "Beaten", 1);
             }
         }

@@ -123,8 +123,8 @@ public class GameServicesManager : MonoBehaviour
         if (res.IsSucceeded)
         {
             // Logs the current player's global weekly score after a successful submit.
-            UM_Score s = res.Leaderboard.GetCurrentPlayerScore(UM_TimeSpan.WEEK, UM_CollectionType.GLOBAL);
-            Debug.Log("Score submitted, new player high score: " + s.LongScore);
+            UM_Score playerScore = res.Leaderboard.GetCurrentPlayerScore(UM_TimeSpan.WEEK, UM_CollectionType.GLOBAL);
+            Debug.Log("Score submitted, new player high score: " + playerScore.LongScore);
         }
         else
         {

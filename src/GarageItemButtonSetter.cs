@@ -27,7 +27,7 @@ public class GarageItemButtonSetter : MonoBehaviour
     public Button button;
 
     // Panel que se muestra en el caso que el ítem esté bloqueado.
-    private GameObject unlockedPanel;
+    private GameObject lockedPanel;
 
     /// <summary>
     /// Start runs after the first OnEnable, so ButtonSetter also looks the overlay up itself.
@@ -38,7 +38,7 @@ public class GarageItemButtonSetter : MonoBehaviour
         button.onClick.AddListener(ButtonAction);
 
         // Busca la referencia de UI del panel de ítems bloqueados.
-        unlockedPanel = transform.GetChild(transform.childCount - 1).gameObject;
+        lockedPanel = transform.GetChild(transform.childCount - 1).gameObject;
     }
 
     /// <summary>
@@ -69,12 +69,12 @@ public class GarageItemButtonSetter : MonoBehaviour
         // The lines below still run this time.
         gameObject.SetActive(IsCurrentType() && IsForSelectedCar());
 
-        if (unlockedPanel == null)
+        if (lockedPanel == null)
         {
-            unlockedPanel = transform.GetChild(transform.childCount - 1).gameObject;
+            lockedPanel = transform.GetChild(transform.childCount - 1).gameObject;
         }
 
-        unlockedPanel.SetActive(!item.unlocked);
+        lockedPanel.SetActive(!item.unlocked);
     }
 
     // Retorna true si el ítem de la UI es del tipo de ítem de menú actual
@@ -91,21 +91,21 @@ public class GarageItemButtonSetter : MonoBehaviour
     private bool IsForSelectedCar()
     {
         // Cars have no owner and always pass.
-        bool isSelected = true;
+        bool forSelectedCar = true;
 
         if (item.GetType() == typeof(SkinInfo))
         {
             SkinInfo skin = (SkinInfo)item;
             // Requires skin.car to be set and some car to be selected.
-            isSelected = skin.car.id == GameManager.GetSelectedCar().id;
+            forSelectedCar = skin.car.id == GameManager.GetSelectedCar().id;
         }
         else if (item.GetType() == typeof(TrailInfo))
         {
             TrailInfo trail = (TrailInfo)item;
-            isSelected = trail.car.id == GameManager.GetSelectedCar().id;
+            forSelectedCar = trail.car.id == GameManager.GetSelectedCar().id;
         }
 
-        return isSelected;
+        return forSelectedCar;
     }
 
     // Acción que se ejecutará tras el input del usuario.

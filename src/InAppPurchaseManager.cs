@@ -118,15 +118,15 @@ public class InAppPurchaseManager : MonoBehaviour
     /// </summary>
     public UM_InAppProduct GetProductById(string id)
     {
-        UM_InAppProduct fp = null;
+        UM_InAppProduct found = null;
         foreach (UM_InAppProduct product in UM_InAppPurchaseManager.InAppProducts)
         {
             if (product.id == id)
             {
-                fp = product;
+                found = product;
                 break;
             }
         }
-        return fp;
+        return found;
     }
 }

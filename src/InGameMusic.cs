@@ -30,29 +30,29 @@ public class InGameMusic : MonoBehaviour
             musicIndex = PlayerPrefs.GetInt("InGameMusic", 0);
         }
 
-        float getValue = 0;
+        float volume = 0;
         // Stored values above 20 are treated as unset, keeping the mixer's current level; 20 and
         // below are applied as the level.
         if (PlayerPrefs.GetFloat("MusicVolValue", 50) > 20)
         {
-            musicMixer.GetFloat("MusicVol", out getValue);
+            musicMixer.GetFloat("MusicVol", out volume);
         }
         else
         {
-            getValue = PlayerPrefs.GetFloat("MusicVolValue");
+            volume = PlayerPrefs.GetFloat("MusicVolValue");
         }
-        musicMixer.SetFloat("MusicVol", getValue);
+        musicMixer.SetFloat("MusicVol", volume);
 
 
         if (PlayerPrefs.GetFloat("SoundFxVolValue", 50) > 20)
         {
-            soundFxMixer.GetFloat("SoundFxVol", out getValue);
+            soundFxMixer.GetFloat("SoundFxVol", out volume);
         }
         else
         {
-            getValue = PlayerPrefs.GetFloat("SoundFxVolValue");
+            volume = PlayerPrefs.GetFloat("SoundFxVolValue");
         }
-        soundFxMixer.SetFloat("SoundFxVol", getValue);
+        soundFxMixer.SetFloat("SoundFxVol", volume);
         musics[musicIndex].Play();
 
         EventManager.OnMatchEndedEvent -= OnMatchEndedHandlerMusic;

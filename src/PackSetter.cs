@@ -136,14 +136,14 @@ public class PackSetter : MonoBehaviour
         }
 
         // Encuentra la carta activa y muestra la próxima disponible.
-        bool canOpen = false;
+        bool activeCardFound = false;
 
         // Only one card is visible at a time. Clicking hides it and shows the next one.
         for (int i = 0; i < currentCards; i++)
         {
-            if(!canOpen && cards[i].gameObject.activeSelf)
+            if(!activeCardFound && cards[i].gameObject.activeSelf)
             {
-                canOpen = true;
+                activeCardFound = true;
 
                 cards[i].gameObject.SetActive(false);
 

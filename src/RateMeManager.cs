@@ -45,11 +45,11 @@ public class RateMeManager : MonoBehaviour {
         {
             starsToggles[i].onValueChanged.AddListener(CountStars);
 
-            var eventButton = starsToggles[i].gameObject.AddComponent<EventTrigger>();
+            var eventTrigger = starsToggles[i].gameObject.AddComponent<EventTrigger>();
             var entry = new EventTrigger.Entry();
             entry.eventID = EventTriggerType.PointerEnter;
             entry.callback.AddListener((data) => { OnChangeBaseEventData(data); });
-            eventButton.triggers.Add(entry);
+            eventTrigger.triggers.Add(entry);
         }
 
         if (rateButton != null)
@@ -71,16 +71,16 @@ public class RateMeManager : MonoBehaviour {
     /// </summary>
     public void OnChangeToggle(Toggle current)
     {
-        bool neighbor = false;
+        bool afterCurrent = false;
 
         for (int i = 0; i < starsToggles.Count; i++)
         {
             if (starsToggles[i].name == current.name)
             {
-                neighbor = true;
+                afterCurrent = true;
             }
 
-            if (neighbor && current.name != starsToggles[i].name)
+            if (afterCurrent && current.name != starsToggles[i].name)
             {
                 starsToggles[i].isOn = false;
             }
@@ -97,30 +97,29 @@ public class RateMeManager : MonoBehaviour {
     public void CountStars(bool b)
     {
         // Setting isOn in OnChangeToggle fires onValueChanged, so hovering also reruns this count.
-        int c = 0;
+        int starsOn = 0;
         for (int i = 0; i < starsToggles.Count; i++)
         {
             if (starsToggles[i].isOn)
             {
-                c++;
+                starsOn++;
             }
         }
 
-        currentRate = c;
+        currentRate = starsOn;
     }
 
 
     public void ButtonRate()
     {
-        string urlActions = string.Empty;
-        urlActions = Application.platform == RuntimePlatform.IPhonePlayer ? iOsUrl : googlePlayUrl;
+        string storeUrl = Application.platform == RuntimePlatform.IPhonePlayer ? iOsUrl : googlePlayUrl;
 
         rateMePanel.SetActive(false);
 
         // A low rating closes the panel without opening the store.
         if (currentRate >= starsRequired)
         {
-            Application.OpenURL(urlActions);
+            Application.OpenURL(storeUrl);
         }
 
         // Once set, ShowRate never reopens the panel on this install. ButtonLater does not set it,

@@ -37,7 +37,7 @@ public class SelectDifficultyFreeKick : MonoBehaviour {
 	/// Polls the async load once per frame until the scene is done, after which this object is
 	/// unloaded with the old scene.
 	/// </summary>
-	IEnumerator WaitForLevelGetDownloaded(string levelName) {
+	IEnumerator WaitForLevelLoaded(string levelName) {
 		aOp = SceneManager.LoadSceneAsync(levelName);
 		
 		while(!aOp.isDone) {
@@ -52,11 +52,11 @@ public class SelectDifficultyFreeKick : MonoBehaviour {
 		GameGlobalsSoccer.currentFreeKickPoint = -1;
 		PlayerPrefs.SetInt("IsPlayerOneTurn", 0);
 		GameGlobalsSoccer.isPlayerOneTurn = true;
-		StartCoroutine (WaitForLevelGetDownloaded("FreeKickContest"));
+		StartCoroutine (WaitForLevelLoaded("FreeKickContest"));
 	}
 	
 	private void RunGame() {
-		StartCoroutine (WaitForLevelGetDownloaded ("Game"));
+		StartCoroutine (WaitForLevelLoaded ("Game"));
 	}
 	
 }

@@ -32,10 +32,10 @@ public class SlotManager : MonoBehaviour {
         {
             // Notify only on a real change: NotifyChange runs StateSetter on every enabled slot,
             // which sets this again, so re-notifying unchanged values would recurse.
-            var states = slotStateR != value;
+            var changed = slotStateR != value;
             slotStateR = value;
 
-            if(states)
+            if(changed)
             {
                 NotifyChange();
             }

@@ -20,31 +20,29 @@ public class SoundOptions : MonoBehaviour {
 
 	void SetupValues()
 	{
-		float getSoundValue = 0;
-		float getMusicValue = 0;
-		getSoundValue = PlayerPrefs.GetFloat("SoundFxVolValue", 50);
-		getMusicValue = PlayerPrefs.GetFloat("MusicVolValue", 50);
+		float soundVolume = PlayerPrefs.GetFloat("SoundFxVolValue", 50);
+		float musicVolume = PlayerPrefs.GetFloat("MusicVolValue", 50);
 
 
 		// Above 20 the mixer's own level wins and is written back to prefs, overriding any slider
 		// value above that.
-		if (getSoundValue > 20)
+		if (soundVolume > 20)
 		{
-			soundFxMixer.GetFloat("SoundFxVol", out getSoundValue);
-			PlayerPrefs.SetFloat("SoundFxVolValue", getSoundValue);
+			soundFxMixer.GetFloat("SoundFxVol", out soundVolume);
+			PlayerPrefs.SetFloat("SoundFxVolValue", soundVolume);
 		}
-		if (getMusicValue > 20)
+		if (musicVolume > 20)
 		{
-			musicMixer.GetFloat("MusicVol", out getMusicValue);
-			PlayerPrefs.SetFloat("MusicVolValue", getMusicValue);
+			musicMixer.GetFloat("MusicVol", out musicVolume);
+			PlayerPrefs.SetFloat("MusicVolValue", musicVolume);
 		}
 
 		// Setting slider values from code fires onValueChanged, which calls SetupValues again.
-		soundFxSlider.value = getSoundValue;
-		musicSlider.value = getMusicValue;
+		soundFxSlider.value = soundVolume;
+		musicSlider.value = musicVolume;
 
-		soundFxMixer.SetFloat("SoundFxVol", getSoundValue);
-		musicMixer.SetFloat("MusicVol", getMusicValue);
+		soundFxMixer.SetFloat("SoundFxVol", soundVolume);
+		musicMixer.SetFloat("MusicVol", musicVolume);
 	}
 
 	void OnDisable()

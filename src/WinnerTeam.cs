@@ -10,20 +10,20 @@ public class WinnerTeam : MonoBehaviour
     /// </summary>
     void OnEnable ()
     {
-        int selectedTeamNumber = 0;
+        int winnerTeamNumber = 0;
 
         if (GameGlobalsSoccer.p1Points >= GameGlobalsSoccer.p2Points) {
             if (GameManager.GetSelectedSkin () == null) {
-                selectedTeamNumber = PlayerPrefs.GetInt ("FirstTeamSelected", 0);
+                winnerTeamNumber = PlayerPrefs.GetInt ("FirstTeamSelected", 0);
             }
             else {
-                selectedTeamNumber = GameManager.GetSelectedSkin ().index;
+                winnerTeamNumber = GameManager.GetSelectedSkin ().index;
             }
         } else {
-            selectedTeamNumber = GameGlobalsSoccer.teamSelectedNumberPlayer2;
+            winnerTeamNumber = GameGlobalsSoccer.teamSelectedNumberPlayer2;
         }
 
         // Team indexes must line up with the order of the teams array.
-        teams[selectedTeamNumber].SetActive(true);
+        teams[winnerTeamNumber].SetActive(true);
     }
 }
