@@ -20,8 +20,8 @@ public class AdsKrakenManager : MonoBehaviour
     public Texture interstitial;
     public Texture closeButton;
 
-    Rect interstitialCords;
-    Rect closeButtonCords;
+    Rect interstitialCoords;
+    Rect closeButtonCoords;
 
     bool isVisible = false;
 
@@ -35,10 +35,10 @@ public class AdsKrakenManager : MonoBehaviour
     void Start()
     {
 
-        interstitialCords = new Rect(0, 0, Screen.width, Screen.height);
+        interstitialCoords = new Rect(0, 0, Screen.width, Screen.height);
         // The close button is a square one tenth of the screen width, anchored at the top-left
         // corner.
-        closeButtonCords = new Rect(0, 0, Screen.width / 10, Screen.width / 10);
+        closeButtonCoords = new Rect(0, 0, Screen.width / 10, Screen.width / 10);
         isReady = true;
     }
 
@@ -51,18 +51,18 @@ public class AdsKrakenManager : MonoBehaviour
         // beneath. Both exits turn it back on.
         OnOffEventSystem(false);
 
-        GUI.DrawTexture(interstitialCords, interstitial);
+        GUI.DrawTexture(interstitialCoords, interstitial);
 
         // The close button is tested before the full-screen click area, so a tap on the corner
         // closes the ad and does not open the link.
-        if (GUI.Button(closeButtonCords, closeButton, new GUIStyle()))
+        if (GUI.Button(closeButtonCoords, closeButton, new GUIStyle()))
         {
             Debug.Log("Close Ad");
             OnOffEventSystem(true);
             isVisible = false;
         }
 
-        if (GUI.Button(interstitialCords, string.Empty, new GUIStyle()))
+        if (GUI.Button(interstitialCoords, string.Empty, new GUIStyle()))
         {
             Debug.Log("Click Ad");
             OnOffEventSystem(true);

@@ -27,11 +27,11 @@ public class AudienceNetworkNativeBase : MonoBehaviour
     [Header("Buttons")]
     public Button[] callToActionButtons = null;
 
-    protected bool isLodadedR = false;
+    protected bool isLoadedR = false;
     /// <summary>
     /// Setting isLoaded to true runs AssignData immediately.
     /// </summary>
-    public bool isLoaded { get { return isLodadedR; } set { isLodadedR = value; if (isLodadedR) { AssignData(); } } }
+    public bool isLoaded { get { return isLoadedR; } set { isLoadedR = value; if (isLoadedR) { AssignData(); } } }
 
     NativeAd nativeAd;
 

@@ -19,7 +19,7 @@ public class SocialButtons : MonoBehaviour {
 
     private string fbPageId = "YOUR_FACEBOOK_PAGE_ID";
     private string fbPageUrl = "https://www.facebook.com/bralato/";
-    private bool likePageOpenned;
+    private bool likePageOpened;
     public int creditsReward = 500;
 
     /// <summary>
@@ -118,13 +118,13 @@ public class SocialButtons : MonoBehaviour {
     /// </summary>
     public void ButtonLike()
     {
-        if(!likeRewardRedeemed && !likePageOpenned)
+        if(!likeRewardRedeemed && !likePageOpened)
         {
-            likePageOpenned = true;
+            likePageOpened = true;
             Application.OpenURL(fbPageUrl);
             AnalyticsManager.instance.SendSocial("Like Open Page", "Facebook", "User");
         }
-        else if (likePageOpenned)
+        else if (likePageOpened)
         {
             FacebookManager.instance.LoadLikes(fbPageId);
             FacebookManager.instance.CheckUserLikes(fbPageId);
