@@ -12,10 +12,10 @@ namespace SA.Common.Pattern
         {
             get
             {
-                if ((Object)instance == null)
+                if (instance == null)
                 {
                     instance = FindObjectOfType<T>();
-                    if ((Object)instance == null)
+                    if (instance == null)
                     {
                         instance = new GameObject(typeof(T).Name).AddComponent<T>();
                     }
