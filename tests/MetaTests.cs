@@ -99,13 +99,13 @@ public class MetaTests : World
 	}
 
 	static ItemInfo[] GarageItems() {
-		CarInfo a = Item<CarInfo>("carA", true, true), b = Item<CarInfo>("carB", true);
+		CarInfo carA = Item<CarInfo>("carA", true, true), carB = Item<CarInfo>("carB", true);
 		SkinInfo skinA = Item<SkinInfo>("skinA", true), skinB = Item<SkinInfo>("skinB", true);
 		TrailInfo trailB = Item<TrailInfo>("trailB", true);
-		skinA.car = a;
-		skinB.car = b;
-		trailB.car = b;
-		return new ItemInfo[] { a, b, Item<CarInfo>("carC", false), skinA, skinB, trailB };
+		skinA.car = carA;
+		skinB.car = carB;
+		trailB.car = carB;
+		return new ItemInfo[] { carA, carB, Item<CarInfo>("carC", false), skinA, skinB, trailB };
 	}
 
 	static bool[] Shown(GarageItemButtonSetter[] buttons) {
